@@ -1,0 +1,54 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+
+using Boo.Lang;
+using UnityEngine;
+
+/// <summary>
+/// Checkpoint. While the player is closer than distance, the respawn point is set here and on is
+/// true.
+/// </summary>
+[System.Serializable]
+[ExecuteInEditMode]
+public class CheckPoint : MonoBehaviour
+{
+	public Move player;
+
+	public float distance;
+
+	public bool on;
+
+	public virtual void Start()
+	{
+		player = ((Move)(GameObject.Find("Player").GetComponent("Move")));
+	}
+
+	public virtual void Update()
+	{
+		if (Application.isPlaying)
+		{
+			// The radius is circular, but the debug lines draw a diamond with the same reach along
+			// the axes.
+			if (!(Vector2.Distance(((Component)player).gameObject.transform.position, base.transform.position) >= distance))
+			{
+				on = true;
+				// This is written every frame in range. When ranges overlap, the last checkpoint
+				// updated in a frame wins.
+				player.respawnPoint = base.transform.position;
+			}
+			else
+			{
+				on = false;
+			}
+		}
+		Debug.DrawLine(new Vector2(base.transform.position.x - distance, base.transform.position.y), new Vector2(base.transform.position.x, base.transform.position.y + distance), Color.cyan);
+		Debug.DrawLine(new Vector2(base.transform.position.x, base.transform.position.y + distance), new Vector2(base.transform.position.x + distance, base.transform.position.y), Color.cyan);
+		Debug.DrawLine(new Vector2(base.transform.position.x + distance, base.transform.position.y), new Vector2(base.transform.position.x, base.transform.position.y - distance), Color.cyan);
+		Debug.DrawLine(new Vector2(base.transform.position.x, base.transform.position.y - distance), new Vector2(base.transform.position.x - distance, base.transform.position.y), Color.cyan);
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,25 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+
+using Boo.Lang;
+using UnityEngine;
+
+/// <summary>
+/// Same as LayerSet, but it also runs in edit mode, so the order shows in the Scene view.
+/// </summary>
+[System.Serializable]
+[ExecuteInEditMode]
+public class LayerSetEditor : MonoBehaviour
+{
+	public int layer;
+
+	public virtual void Start()
+	{
+		((Component)this).renderer.sortingOrder = layer;
+	}
+
+	public virtual void Main()
+	{
+	}
+}

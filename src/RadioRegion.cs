@@ -1,0 +1,111 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+
+using Boo.Lang;
+using UnityEngine;
+
+/// <summary>
+/// Radio zone. A looping transmission clip starts silent. After the player has stayed inside for
+/// waitTime seconds, it fades up to maxVolume.
+/// </summary>
+[System.Serializable]
+[ExecuteInEditMode]
+public class RadioRegion : MonoBehaviour
+{
+	private Transform player;
+
+	private FootSteps manager;
+
+	public Transform one;
+
+	public Transform two;
+
+	public AudioClip transmission;
+
+	public float maxVolume;
+
+	public float speed;
+
+	private bool miniWait;
+
+	public float waitTime;
+
+	public bool wait;
+
+	public virtual void Start()
+	{
+		if (Application.isPlaying)
+		{
+			player = GameObject.Find("Player").transform;
+			manager = ((FootSteps)(GameObject.Find("FootSteps").GetComponent("FootSteps")));
+			wait = true;
+			// The clip plays from the start at volume 0. Fading only changes the volume and never
+			// restarts playback.
+			base.audio.volume = 0;
+			base.audio.clip = transmission;
+			base.audio.loop = true;
+			base.audio.Play();
+		}
+	}
+
+	public virtual void Update()
+	{
+		if (Application.isPlaying)
+		{
+			if (!(((Component)player).transform.position.x <= one.position.x)
+				&& !(((Component)player).transform.position.x >= two.position.x)
+				&& !(((Component)player).transform.position.y >= two.position.y)
+				&& !(((Component)player).transform.position.y <= one.position.y))
+			{
+				// miniWait makes sure only one timer runs per stay. It resets whenever the player
+				// leaves.
+				if (!miniWait)
+				{
+					miniWait = true;
+					StartCoroutine(timeCheck());
+				}
+				if (!wait)
+				{
+					base.audio.volume = Mathf.MoveTowards(base.audio.volume, maxVolume, Time.deltaTime * speed);
+				}
+			}
+			else
+			{
+				miniWait = false;
+				wait = true;
+				// Fading out always uses rate 1 per second, whatever speed is set to.
+				base.audio.volume = Mathf.MoveTowards(base.audio.volume, 0, Time.deltaTime);
+			}
+		}
+		DebugLines();
+	}
+
+	/// <summary>
+	/// After the delay, the timer only unlocks the fade if the player is still in the zone. Leaving
+	/// sets miniWait false, so a timer started by an earlier stay does nothing.
+	/// </summary>
+	public virtual IEnumerator timeCheck()
+	{
+		bool b = true;
+		yield return new WaitForSeconds(waitTime);
+		if (miniWait == b)
+		{
+			wait = false;
+		}
+	}
+
+	public virtual void DebugLines()
+	{
+		Debug.DrawLine(one.position, new Vector2(two.position.x, one.position.y), Color.white);
+		Debug.DrawLine(new Vector2(two.position.x, one.position.y), two.position, Color.white);
+		Debug.DrawLine(two.position, new Vector2(one.position.x, two.position.y), Color.white);
+		Debug.DrawLine(new Vector2(one.position.x, two.position.y), one.position, Color.white);
+	}
+
+	public virtual void Main()
+	{
+	}
+}
