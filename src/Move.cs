@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 [System.Serializable]
-public class ad : MonoBehaviour {
+public class Move : MonoBehaviour {
 	public NoteGUI cards;
 	
 
@@ -103,7 +103,7 @@ public class ad : MonoBehaviour {
 			else mode = -5;
 		}
 		
-		if(mode == 0 || mode == 1)Move();
+		if(mode == 0 || mode == 1)Walk();
 		if(mode == 3){
 			Leap();
 			// The wall limits are pushed 1000 units to each side while leaping, so CheckReset
@@ -117,7 +117,7 @@ public class ad : MonoBehaviour {
 	}
 	
 	
-	void Move () {
+	void Walk () {
 		if(true){
 		
 		if(umbrella) {
