@@ -6,7 +6,7 @@ using Xunit;
 
 public class HeroTests
 {
-	static string Sprite() { return Rig.Display.GetComponent<SpriteRenderer>().sprite.name; }
+	static string Sprite() { return Kit.Sprite(Rig.Display); }
 
 	[Fact]
 	public void J1_LeftClickWalksTheHeroToTheClickedX()
