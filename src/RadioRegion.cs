@@ -35,6 +35,8 @@ public class RadioRegion : MonoBehaviour
 
 	public bool wait;
 
+	private IEnumerator timer;
+
 	public virtual void Start()
 	{
 		if (Application.isPlaying)
@@ -65,7 +67,8 @@ public class RadioRegion : MonoBehaviour
 				if (!miniWait)
 				{
 					miniWait = true;
-					StartCoroutine(timeCheck());
+					timer = timeCheck();
+					StartCoroutine(timer);
 				}
 				if (!wait)
 				{
@@ -75,6 +78,7 @@ public class RadioRegion : MonoBehaviour
 			else
 			{
 				miniWait = false;
+				if (timer != null) StopCoroutine(timer);
 				wait = true;
 				// Fading out always uses rate 1 per second, whatever speed is set to.
 				base.audio.volume = Mathf.MoveTowards(base.audio.volume, 0, Time.deltaTime);
@@ -84,8 +88,8 @@ public class RadioRegion : MonoBehaviour
 	}
 
 	/// <summary>
-	/// After the delay, the timer only unlocks the fade if the player is still in the zone. Leaving
-	/// sets miniWait false, so a timer started by an earlier stay does nothing.
+	/// After the delay, the timer unlocks the fade. Leaving stops it, so a timer started by an
+	/// earlier stay does nothing.
 	/// </summary>
 	public virtual IEnumerator timeCheck()
 	{

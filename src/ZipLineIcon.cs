@@ -95,7 +95,7 @@ public class ZipLineIcon : MonoBehaviour {
 
 		
 		if(on){
-			scaler.on = false;
+			scaler.on = true;
 			player.ZipPos = ZipPos.position;
 			// The player reports -1 once the action is finished, which clears the selection and
 			// resets nextAction to 0.

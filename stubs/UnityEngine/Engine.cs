@@ -116,6 +116,9 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.children) MakePrefab(child.gameObject);
 		}
 
+		/// <summary>The sprites that a controller shows, as the inspector offers them to a Sprite field.</summary>
+		public static Sprite[] Frames(RuntimeAnimatorController controller) { return (Sprite[])controller.frames.Clone(); }
+
 		public static void Clear()
 		{
 			foreach (GameObject go in objects) go.destroyed = true;
