@@ -102,7 +102,7 @@ public static class Rig
 		Clips(Player);
 
 		Display = Add<Animate>("Display", Player.transform);
-		Display.gameObject.AddComponent(typeof(SpriteRenderer));
+		((SpriteRenderer)Display.gameObject.AddComponent(typeof(SpriteRenderer))).sprite = new Sprite("spr_idle_strip4_0");
 		Display.gameObject.AddComponent(typeof(Animator));
 		Display.gameObject.AddComponent(typeof(AudioSource));
 		Display.cam = Follow;

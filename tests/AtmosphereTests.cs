@@ -700,7 +700,7 @@ public class AtmosphereTests
 		Assert.Equal(90, line.transform.eulerAngles.y, 3);
 		Assert.Equal(360 - 53.1301f, line.transform.eulerAngles.x, 3);
 		Assert.Equal(Color.red, node.renderer.material.color);
-		node.SendMessage("ON");
+		node.gameObject.SendMessage("ON");
 		Assert.Equal(Color.green, node.renderer.material.color);
 		HashSet<float> widths = new HashSet<float>();
 		for (int i = 0; i < 120; i++)

@@ -59,7 +59,7 @@ namespace UnityEngine
 		public static bool showCursor = true;
 	}
 
-	public enum CursorMode { Auto, ForceSoftware }
+	public enum CursorMode { Auto }
 
 	public static class Cursor
 	{
@@ -88,7 +88,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static int frame;
-		static readonly List<KeyValuePair<Object, double>> doomed = new List<KeyValuePair<Object, double>>();
+		static readonly List<Object> doomed = new List<Object>();
 		static readonly HashSet<GameObject> hovered = new HashSet<GameObject>();
 		static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 		static double fixedTime;
@@ -282,26 +282,15 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Destroy(Object obj, float delay)
+		internal static void Destroy(Object obj)
 		{
-			if (obj) doomed.Add(new KeyValuePair<Object, double>(obj, Time.now + delay));
+			if (obj) doomed.Add(obj);
 		}
 
 		static void DestroyDue()
 		{
-			foreach (KeyValuePair<Object, double> d in doomed.ToArray())
-			{
-				if (d.Value > Time.now + 1e-9) continue;
-				doomed.Remove(d);
-				GameObject go = d.Key as GameObject;
-				if (go != null) Remove(go);
-				else if (d.Key is Component)
-				{
-					d.Key.destroyed = true;
-					((Component)d.Key).gameObject.components.Remove((Component)d.Key);
-				}
-				else d.Key.destroyed = true;
-			}
+			foreach (Object o in doomed.ToArray()) Remove((GameObject)o);
+			doomed.Clear();
 		}
 
 		static void Remove(GameObject go)
@@ -313,18 +302,16 @@ namespace UnityEngine
 			if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
 		}
 
-		internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
+		internal static GameObject Instantiate(GameObject source, Vector3 position, Quaternion rotation)
 		{
-			Component asComponent = original as Component;
-			GameObject source = asComponent != null ? asComponent.gameObject : (GameObject)original;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			List<Component> made = new List<Component>();
 			GameObject copy = Copy(source, null, map, made);
 			copy.name = source.name + "(Clone)";
 			foreach (Component c in made) CopyFields(c, (Component)map[c], map);
-			if (position.HasValue) copy.transform.position = position.Value;
-			if (rotation.HasValue) copy.transform.rotation = rotation.Value;
-			return asComponent != null ? map[asComponent] : copy;
+			copy.transform.position = position;
+			copy.transform.rotation = rotation;
+			return copy;
 		}
 
 		static GameObject Copy(GameObject source, Transform parent, Dictionary<Object, Object> map, List<Component> made)

@@ -21,11 +21,7 @@ namespace UnityEngine
 
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 
-		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
-
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-
-		public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
 
 		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 
@@ -56,8 +52,6 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 
-		public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
-
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
@@ -68,11 +62,7 @@ namespace UnityEngine
 
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 
-		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
-
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-
-		public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 
@@ -100,8 +90,6 @@ namespace UnityEngine
 
 		Quaternion(Vector3 angles) { this.angles = angles; }
 
-		public static Quaternion identity { get { return new Quaternion(Vector3.zero); } }
-
 		public Vector3 eulerAngles { get { return angles; } }
 
 		public static Quaternion Euler(Vector3 euler) { return new Quaternion(euler); }
@@ -128,8 +116,6 @@ namespace UnityEngine
 			t = Mathf.Clamp01(t);
 			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
 		}
-
-		public override string ToString() { return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")"; }
 	}
 
 	public struct Color32
@@ -144,8 +130,6 @@ namespace UnityEngine
 		public Vector3 center, extents;
 
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-
-		public Vector3 size { get { return extents * 2; } }
 
 		public Vector3 min { get { return center - extents; } }
 

@@ -32,15 +32,11 @@ namespace UnityEngine
 
 		public override string ToString() { return name; }
 
-		public static void Destroy(Object obj) { Engine.Destroy(obj, 0); }
-
-		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
-
-		public static Object Instantiate(Object original) { return Engine.Instantiate(original, null, null); }
+		public static void Destroy(Object obj) { Engine.Destroy(obj); }
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			return Engine.Instantiate(original, position, rotation);
+			return Engine.Instantiate((GameObject)original, position, rotation);
 		}
 	}
 
@@ -52,8 +48,6 @@ namespace UnityEngine
 
 		public int layer;
 		public string tag = "Untagged";
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{
@@ -72,10 +66,6 @@ namespace UnityEngine
 		}
 
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-
-		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		public Component GetComponent(Type type)
 		{
@@ -129,21 +119,17 @@ namespace UnityEngine
 
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
-
 		public AudioSource audio { get { return owner.audio; } }
 
-		public Renderer renderer { get { return owner.renderer; } }
+		public Renderer renderer { get { return owner.GetComponent<Renderer>(); } }
 
-		public Camera camera { get { return owner.camera; } }
+		public Camera camera { get { return owner.GetComponent<Camera>(); } }
 
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 
 		public Component GetComponent(string type) { return owner.GetComponent(type); }
 
 		public T GetComponent<T>() where T : Component { return owner.GetComponent<T>(); }
-
-		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
 	}
 
 	public class Behaviour : Component

@@ -13,7 +13,7 @@ namespace UnityEngine
 			get
 			{
 				foreach (GameObject go in Engine.objects)
-					if (go.tag == "MainCamera" && go.activeInHierarchy && go.camera != null) return go.camera;
+					if (go.tag == "MainCamera" && go.activeInHierarchy && go.GetComponent<Camera>() != null) return go.GetComponent<Camera>();
 				return null;
 			}
 		}
