@@ -188,6 +188,9 @@ public void Down()
 	    	player.targetSet = true;
 		    on = true;
 	    	player.nextAction = action;
+	    	player.climbLook = climbLook;
+	    	player.climbGrabPos = GrabPos;
+	    	player.targetPos.x = standPos.position.x;
 		}
 	}
 }

@@ -172,6 +172,8 @@ public void Down()
 	    	player.targetSet = true;
 		    on = true;
 	    	player.nextAction = action;
+	    	player.targetObject = targetObject;
+	    	player.targetPos.x = standPos.position.x;
 		}
 	}
 }

@@ -232,6 +232,8 @@ public class HookIcon : MonoBehaviour
 				player.targetSet = true;
 				on = true;
 				player.nextAction = action ;
+				player.targetObject = targetObject ;
+				player.targetPos.x = standPos.position.x;
 			}
 		}
 	}

@@ -257,6 +257,12 @@ public class LeapIcon : MonoBehaviour
 				player.targetSet = true;
 				on = true;
 				player.nextAction = action ;
+				player.xLeapSpeed = xLeapSpeed ;
+				player.yLeapSpeed = yLeapSpeed ;
+				if(player.gameObject.transform.position.x > midLeapPoint.position.x || oneWay)
+					player.targetPos.x = leapLandPoint1.position.x;
+				else
+					player.targetPos.x = leapLandPoint2.position.x;
 			}
 		}
 	}

@@ -192,6 +192,8 @@ public class PickupIcon : MonoBehaviour {
 			player.targetSet = true;
 			on = true;
 			player.nextAction = action;
+			player.targetObject = targetObject;
+			player.targetPos.x = standPos.position.x;
 		}
 	}	
 

@@ -178,6 +178,7 @@ public class SitIcon : MonoBehaviour {
 			player.targetSet = true;
 			on = true;
 			player.nextAction = action;
+			player.targetPos.x = standPos.position.x;
 		}
 	}	
 

@@ -228,6 +228,8 @@ public class ZipLineIcon : MonoBehaviour {
 			on = true;
 			
 			player.nextAction = action;
+			player.ZipPos = ZipPos.position;
+			player.targetPos.x = standPos.position.x;
 		}
 	}
 }

@@ -451,4 +451,21 @@ public class IconTests
 			Assert.Empty(Engine.Errors);
 		}
 	}
+
+	[Fact]
+	public void AnIconClickedRightAboveTheHeroStartsItsActionAtItsStandPoint()
+	{
+		for (int i = 0; i < Icons.Length; i++)
+		{
+			Rig.Build();
+			MonoBehaviour icon = Plain(i);
+			Kit.ClickAt(200, 0);
+			Assert.True(Rig.Run(() => Hero.mode == 0 && Hero.transform.position.x == 200, 3), Icons[i].Name);
+			Select(icon);
+			Assert.True(Rig.Run(() => Hero.mode != 0 && Hero.mode != 1, 3), Icons[i].Name);
+			Assert.True(Math.Abs(Hero.transform.position.x - 250) < 3, Icons[i].Name + " at " + Hero.transform.position.x);
+			Rig.Step(10);
+			Assert.Empty(Engine.Errors);
+		}
+	}
 }
