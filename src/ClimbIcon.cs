@@ -104,9 +104,8 @@ player.climbGrabPos = GrabPos;
         player.targetPos.x = player.gameObject.transform.position.x;
         on = false;
     }
-// Runs after the cancel checks, so the target is still moved to standPos in the frame the action
-// ends.
-player.targetPos.x = standPos.position.x;
+// Skipped once the checks above let go, so their stop in place holds.
+if (on) player.targetPos.x = standPos.position.x;
 rend.color = new Color(Mathf.Lerp(rend.color.r, 0.75f, Time.deltaTime * 4), rend.color.g, rend.color.b);
 rend.color = new Color(rend.color.r, Mathf.Lerp(rend.color.g, 0.75f, Time.deltaTime * 4), rend.color.b);
 rend.color = new Color(rend.color.r, rend.color.g, Mathf.Lerp(rend.color.b, 0.75f, Time.deltaTime * 4));

@@ -108,9 +108,8 @@ public class HookIcon : MonoBehaviour
 				player.targetPos.x = player.gameObject.transform.position.x;
 				on = false; 
 			}
-			// Runs after the resets above, so the stand position is written even on the frame the
-			// icon lets go.
-			player.targetPos.x = standPos.position.x;
+			// Skipped once the resets above let go, so their stop in place holds.
+			if(on) player.targetPos.x = standPos.position.x;
 			float passVar = Mathf.Lerp(rend.color.r , 0.75f , Time.deltaTime*4);
 			Color passAlpha = rend.color ;
 			passAlpha.r = passVar ;

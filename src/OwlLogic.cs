@@ -47,8 +47,8 @@ public class OwlLogic : MonoBehaviour {
 	
 	if(state == 1){
 	
-	// With allowSound set, the hoot replays every frame of the turn.
-	if(allowSound){
+	// With allowSound set, the hoot plays once, on the first frame of the turn.
+	if(allowSound && !control.enabled){
 	audio.volume = .25f;
 	audio.PlayOneShot(hootSound);}
 	

@@ -116,9 +116,8 @@ public class PickupIcon : MonoBehaviour {
 				on = false;							//Get Off 
 			}
 			
-			// This runs every selected frame, after the stop above, so it overrides that x
-			// whenever the branch ran.
-			player.targetPos.x = standPos.position.x;	//Go where I need to be interacted with
+			// Skipped once the stop above let go, so that x holds.
+			if(on) player.targetPos.x = standPos.position.x;	//Go where I need to be interacted with
 			
 			// Channels are eased one at a time toward 0.75, the selected tint; with factor 4 at 60
 			// fps each moves about 7% of the gap per frame.

@@ -72,9 +72,9 @@ public class ReadNotes : MonoBehaviour {
 			}
 		}
 		
-		// With no cards collected the icon system is disabled, and this runs every frame so it
-		// overrides other settings.
-		if(cards.cards > 0)
+		// With no cards collected, or while they are shown, the icon system is disabled, and this
+		// runs every frame so it overrides other settings.
+		if(cards.cards > 0 && !cards.show)
 				IconSystem.disabled = false;			//enable
 		else			
 				IconSystem.disabled = true;				//disable

@@ -362,6 +362,11 @@ public class IconTests
 		Rig.Cards.cards = 1;
 		Select(read);
 		Assert.True(Rig.Cards.show);
+		Rig.Step(5);
+		Assert.True(read.IconSystem.disabled);
+		Rig.Cards.show = false;
+		Rig.Step(2);
+		Assert.False(read.IconSystem.disabled);
 		Assert.Empty(Engine.Errors);
 	}
 

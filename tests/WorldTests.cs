@@ -682,6 +682,7 @@ public class WorldTests
 		owl.GetComponent<Animator>().runtimeAnimatorController = owl.turn = Rig.Strip("spr_owl_turn_strip6");
 		owl.endFrame = "spr_owl_turn_strip6_5";
 		owl.target = Mark(100, -100);
+		owl.allowSound = true;
 		Rig.Step(30);
 		Assert.Equal("owl_off", Kit.Sprite(owl));
 		Click(200, 0);
@@ -691,7 +692,7 @@ public class WorldTests
 		Assert.True(Rig.Run(() => Rig.Player.mode == 0, 3));
 		Assert.Equal(2, owl.state);
 		Assert.Equal("owl_on", Kit.Sprite(owl));
-		Assert.Equal(new[] { "neckSound" }, owl.audio.played.Select(p => p.clip.name));
+		Assert.Equal(new[] { "hootSound", "neckSound" }, owl.audio.played.Select(p => p.clip.name));
 		Assert.Empty(Engine.Errors);
 	}
 }
