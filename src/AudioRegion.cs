@@ -41,7 +41,7 @@ public class AudioRegion : MonoBehaviour
 	public virtual void Start()
 	{
 		player = GameObject.Find("Player").transform;
-		manager = ((MusicManager)(GameObject.Find("MusicManager").GetComponent("MusicManager")));
+		manager = (MusicManager)GameObject.Find("MusicManager").GetComponent("MusicManager");
 	}
 
 	public virtual void Update()
@@ -51,13 +51,13 @@ public class AudioRegion : MonoBehaviour
 			// The test needs one to be the lower-left corner and two the upper-right. If they are
 			// swapped, no position passes and the zone never fires. Points on an edge count as
 			// outside.
-			if (!(((Component)player).transform.position.x <= one.position.x))
+			if (!(player.transform.position.x <= one.position.x))
 			{
-				if (!(((Component)player).transform.position.x >= two.position.x))
+				if (!(player.transform.position.x >= two.position.x))
 				{
-					if (!(((Component)player).transform.position.y >= two.position.y))
+					if (!(player.transform.position.y >= two.position.y))
 					{
-						if (!(((Component)player).transform.position.y <= one.position.y))
+						if (!(player.transform.position.y <= one.position.y))
 						{
 							Volume();
 						}

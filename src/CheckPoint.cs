@@ -21,7 +21,7 @@ public class CheckPoint : MonoBehaviour
 
 	public virtual void Start()
 	{
-		player = ((Move)(GameObject.Find("Player").GetComponent("Move")));
+		player = (Move)GameObject.Find("Player").GetComponent("Move");
 	}
 
 	public virtual void Update()
@@ -30,22 +30,22 @@ public class CheckPoint : MonoBehaviour
 		{
 			// The radius is circular, but the debug lines draw a diamond with the same reach along
 			// the axes.
-			if (!(Vector2.Distance(((Component)player).gameObject.transform.position, base.transform.position) >= distance))
+			if (!(Vector2.Distance(player.gameObject.transform.position, transform.position) >= distance))
 			{
 				on = true;
 				// This is written every frame in range. When ranges overlap, the last checkpoint
 				// updated in a frame wins.
-				player.respawnPoint = base.transform.position;
+				player.respawnPoint = transform.position;
 			}
 			else
 			{
 				on = false;
 			}
 		}
-		Debug.DrawLine(new Vector2(base.transform.position.x - distance, base.transform.position.y), new Vector2(base.transform.position.x, base.transform.position.y + distance), Color.cyan);
-		Debug.DrawLine(new Vector2(base.transform.position.x, base.transform.position.y + distance), new Vector2(base.transform.position.x + distance, base.transform.position.y), Color.cyan);
-		Debug.DrawLine(new Vector2(base.transform.position.x + distance, base.transform.position.y), new Vector2(base.transform.position.x, base.transform.position.y - distance), Color.cyan);
-		Debug.DrawLine(new Vector2(base.transform.position.x, base.transform.position.y - distance), new Vector2(base.transform.position.x - distance, base.transform.position.y), Color.cyan);
+		Debug.DrawLine(new Vector2(transform.position.x - distance, transform.position.y), new Vector2(transform.position.x, transform.position.y + distance), Color.cyan);
+		Debug.DrawLine(new Vector2(transform.position.x, transform.position.y + distance), new Vector2(transform.position.x + distance, transform.position.y), Color.cyan);
+		Debug.DrawLine(new Vector2(transform.position.x + distance, transform.position.y), new Vector2(transform.position.x, transform.position.y - distance), Color.cyan);
+		Debug.DrawLine(new Vector2(transform.position.x, transform.position.y - distance), new Vector2(transform.position.x - distance, transform.position.y), Color.cyan);
 	}
 
 	public virtual void Main()

@@ -24,9 +24,9 @@ public class Fire : MonoBehaviour
 
 	public virtual void Start()
 	{
-		control = ((Animator)(((Component)this).GetComponent(typeof(Animator))));
-		rend = ((SpriteRenderer)(((Component)this).GetComponent(typeof(SpriteRenderer))));
-		((Behaviour)control).enabled = false;
+		control = (Animator)GetComponent(typeof(Animator));
+		rend = (SpriteRenderer)GetComponent(typeof(SpriteRenderer));
+		control.enabled = false;
 		control.speed = 0;
 		rend.sprite = offImage;
 	}
@@ -39,14 +39,14 @@ public class Fire : MonoBehaviour
 		if (lit)
 		{
 			sitButton.shutDown = false;
-			((Behaviour)control).enabled = true;
+			control.enabled = true;
 			control.speed = 0.5f;
 		}
 		else
 		{
 			sitButton.shutDown = true;
 			control.speed = 0;
-			((Behaviour)control).enabled = false;
+			control.enabled = false;
 			rend.sprite = offImage;
 		}
 	}

@@ -44,7 +44,7 @@ public class Follow : MonoBehaviour
 
 	public virtual void Start()
 	{
-		player = ((Move)(GameObject.Find("Player").GetComponent("Move")));
+		player = (Move)GameObject.Find("Player").GetComponent("Move");
 		lastShake.x = 0;
 		lastShake.y = 0;
 		offSpeed = 2;
@@ -55,11 +55,11 @@ public class Follow : MonoBehaviour
 	{
 		// Keeps the parallax camera's field of view tied to the orthographic size. Example: size 5
 		// gives a field of view of 2.
-		paralax.fieldOfView = base.camera.orthographicSize / 2.5f;
+		paralax.fieldOfView = camera.orthographicSize / 2.5f;
 		offSet = Vector2.Lerp(offSet, targetOffSet, Time.deltaTime * offSpeed);
-		base.camera.orthographicSize = Mathf.Lerp(base.camera.orthographicSize, zoom, Time.deltaTime * zoomSpeed);
+		camera.orthographicSize = Mathf.Lerp(camera.orthographicSize, zoom, Time.deltaTime * zoomSpeed);
 		
-		if (Input.GetKey((KeyCode.Escape)))
+		if (Input.GetKey(KeyCode.Escape))
 		{
 		}
 		if (Input.GetKeyDown("r"))
@@ -69,28 +69,28 @@ public class Follow : MonoBehaviour
 		{
 			if (snap)
 			{
-				base.transform.position = ((Component)target).gameObject.transform.position + (Vector3)offSet;
+				transform.position = target.gameObject.transform.position + (Vector3)offSet;
 			}
 			else
 			{
-				base.transform.position = Vector2.Lerp(base.transform.position, target.position + (Vector3)offSet, Time.deltaTime * speed);
+				transform.position = Vector2.Lerp(transform.position, target.position + (Vector3)offSet, Time.deltaTime * speed);
 				if (shake)
 				{
 					// Shake starts from the last position without shake, so offsets do not pile up
 					// from frame to frame. That makes the Lerp result above have no effect while
 					// shaking. Range(int,int) excludes the max, hence +1. Power 2 gives -2 to 2.
-					base.transform.position = lastShake;
-					lastShake = base.transform.position;
-					Vector3 shaken = base.transform.position;
-					shaken.x = base.transform.position.x + UnityEngine.Random.Range(-shakePower, shakePower + 1);
-					base.transform.position = shaken;
-					shaken = base.transform.position;
-					shaken.y = base.transform.position.y + UnityEngine.Random.Range(-shakePower, shakePower + 1);
-					base.transform.position = shaken;
+					transform.position = lastShake;
+					lastShake = transform.position;
+					Vector3 shaken = transform.position;
+					shaken.x = transform.position.x + UnityEngine.Random.Range(-shakePower, shakePower + 1);
+					transform.position = shaken;
+					shaken = transform.position;
+					shaken.y = transform.position.y + UnityEngine.Random.Range(-shakePower, shakePower + 1);
+					transform.position = shaken;
 				}
 				else
 				{
-					lastShake = base.transform.position;
+					lastShake = transform.position;
 				}
 			}
 		}
@@ -98,18 +98,18 @@ public class Follow : MonoBehaviour
 		{
 			if (snap)
 			{
-				base.transform.position = lookPos;
+				transform.position = lookPos;
 			}
 			else
 			{
-				base.transform.position = Vector2.Lerp(base.transform.position, lookPos, Time.deltaTime * speed);
+				transform.position = Vector2.Lerp(transform.position, lookPos, Time.deltaTime * speed);
 			}
 		}
 		// Vector2 assignments above zero out z. Resetting it to -10 keeps the camera in front of
 		// the sprites.
-		Vector3 position = base.transform.position;
+		Vector3 position = transform.position;
 		position.z = -10;
-		base.transform.position = position;
+		transform.position = position;
 	}
 
 	public virtual void Main()

@@ -17,19 +17,19 @@ public class ImageLogic : MonoBehaviour
 
 	public virtual void Start()
 	{
-		manager = ((NoteLogic)(((Component)base.transform.parent).gameObject.GetComponent("NoteLogic")));
-		rend = (SpriteRenderer)((Component)this).GetComponent(typeof(SpriteRenderer));
+		manager = (NoteLogic)transform.parent.gameObject.GetComponent("NoteLogic");
+		rend = (SpriteRenderer)GetComponent(typeof(SpriteRenderer));
 	}
 
 	public virtual void FixedUpdate()
 	{
 		if (manager.dry)
 		{
-			((Renderer)rend).enabled = true;
+			rend.enabled = true;
 		}
 		else
 		{
-			((Renderer)rend).enabled = false;
+			rend.enabled = false;
 		}
 	}
 

@@ -18,14 +18,14 @@ public class KillOnFrame : MonoBehaviour
 
 	public virtual void Start()
 	{
-		rend = ((SpriteRenderer)(((Component)this).GetComponent(typeof(SpriteRenderer))));
+		rend = (SpriteRenderer)GetComponent(typeof(SpriteRenderer));
 	}
 
 	public virtual void Update()
 	{
 		if (rend.sprite.name == killFrame)
 		{
-			UnityEngine.Object.Destroy(((Component)this).gameObject);
+			UnityEngine.Object.Destroy(gameObject);
 		}
 	}
 

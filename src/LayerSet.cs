@@ -15,7 +15,7 @@ public class LayerSet : MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		((Component)this).renderer.sortingOrder = layer;
+		renderer.sortingOrder = layer;
 	}
 
 	public virtual void Main()

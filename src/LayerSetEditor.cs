@@ -16,7 +16,7 @@ public class LayerSetEditor : MonoBehaviour
 
 	public virtual void Start()
 	{
-		((Component)this).renderer.sortingOrder = layer;
+		renderer.sortingOrder = layer;
 	}
 
 	public virtual void Main()

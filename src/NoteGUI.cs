@@ -44,7 +44,7 @@ public class NoteGUI : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		inputManager = ((InputManager)(GameObject.Find("InputManager").GetComponent("InputManager")));
+		inputManager = (InputManager)GameObject.Find("InputManager").GetComponent("InputManager");
 	}
 
 	public virtual void Start()
@@ -83,8 +83,8 @@ public class NoteGUI : MonoBehaviour
 			if (allowOpenSound)
 			{
 				allowOpenSound = false;
-				base.audio.volume = 0.4f;
-				base.audio.PlayOneShot(openNote);
+				audio.volume = 0.4f;
+				audio.PlayOneShot(openNote);
 			}
 		}
 		if (show)
@@ -96,8 +96,8 @@ public class NoteGUI : MonoBehaviour
 			if (allowCloseSound)
 			{
 				allowCloseSound = false;
-				base.audio.volume = 0.4f;
-				base.audio.PlayOneShot(closeNote);
+				audio.volume = 0.4f;
+				audio.PlayOneShot(closeNote);
 			}
 		}
 		// selectedCard -1 means closed. setter makes the next open jump to the newest card.
@@ -141,7 +141,7 @@ public class NoteGUI : MonoBehaviour
 		// Target x is (selectedCard-1)*-192. Example: card 3 gives -384. inView means the strip is
 		// within 1 unit of it.
 		float a = (selectedCard - 1) * -192;
-		if (!(((Component)this).transform.position.x <= a - 1) && !(((Component)this).transform.position.x >= a + 1))
+		if (!(transform.position.x <= a - 1) && !(transform.position.x >= a + 1))
 		{
 			inView = true;
 		}
@@ -149,9 +149,9 @@ public class NoteGUI : MonoBehaviour
 		{
 			inView = false;
 		}
-		Vector3 position = ((Component)this).transform.position;
-		position.x = Mathf.Lerp(((Component)this).transform.position.x, (float)((selectedCard - 1) * -192), Time.deltaTime * 4);
-		((Component)this).transform.position = position;
+		Vector3 position = transform.position;
+		position.x = Mathf.Lerp(transform.position.x, (selectedCard - 1) * -192, Time.deltaTime * 4);
+		transform.position = position;
 	}
 
 	public virtual void Main()

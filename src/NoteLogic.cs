@@ -43,15 +43,15 @@ public class NoteLogic : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		inputManager = ((InputManager)(GameObject.Find("InputManager").GetComponent("InputManager")));
+		inputManager = (InputManager)GameObject.Find("InputManager").GetComponent("InputManager");
 	}
 
 	public virtual void Start()
 	{
 		allowGain = true;
-		control = ((Animator)(((Component)this).GetComponent(typeof(Animator))));
-		box = ((BoxCollider2D)(((Component)this).GetComponent(typeof(BoxCollider2D))));
-		rend = ((SpriteRenderer)(((Component)this).GetComponent(typeof(SpriteRenderer))));
+		control = (Animator)GetComponent(typeof(Animator));
+		box = (BoxCollider2D)GetComponent(typeof(BoxCollider2D));
+		rend = (SpriteRenderer)GetComponent(typeof(SpriteRenderer));
 		StartCoroutine(Card());
 	}
 
@@ -72,11 +72,11 @@ public class NoteLogic : MonoBehaviour
 		{
 			if (manager.cards < cardNum)
 			{
-				((Renderer)rend).enabled = false;
+				rend.enabled = false;
 			}
 			else
 			{
-				((Renderer)rend).enabled = true;
+				rend.enabled = true;
 			}
 			if (manager.show)
 			{
@@ -95,11 +95,11 @@ public class NoteLogic : MonoBehaviour
 			}
 			if (manager.cards < cardNum)
 			{
-				((Behaviour)box).enabled = false;
+				box.enabled = false;
 			}
 			else
 			{
-				((Behaviour)box).enabled = true;
+				box.enabled = true;
 			}
 			yield return null;
 		}
@@ -117,24 +117,24 @@ public class NoteLogic : MonoBehaviour
 		{
 			if (down)
 			{
-				Vector3 lowered = ((Component)this).transform.localPosition;
-				lowered.y = Mathf.Lerp(((Component)this).transform.localPosition.y, -225, Time.deltaTime * 4);
-				((Component)this).transform.localPosition = lowered;
+				Vector3 lowered = transform.localPosition;
+				lowered.y = Mathf.Lerp(transform.localPosition.y, -225, Time.deltaTime * 4);
+				transform.localPosition = lowered;
 			}
 			else
 			{
-				Vector3 raised = ((Component)this).transform.localPosition;
-				raised.y = Mathf.Lerp(((Component)this).transform.localPosition.y, 0, Time.deltaTime * 4);
-				((Component)this).transform.localPosition = raised;
+				Vector3 raised = transform.localPosition;
+				raised.y = Mathf.Lerp(transform.localPosition.y, 0, Time.deltaTime * 4);
+				transform.localPosition = raised;
 			}
-			if (!(((Component)this).transform.localPosition.y >= -200))
+			if (!(transform.localPosition.y >= -200))
 			{
 				if (down == ga)
 				{
-					((Component)this).audio.volume = 1;
-					((Component)this).audio.PlayOneShot(fireSound);
+					audio.volume = 1;
+					audio.PlayOneShot(fireSound);
 					dry = true;
-					((Behaviour)control).enabled = false;
+					control.enabled = false;
 					rend.sprite = dryCard;
 					yield return new WaitForSeconds(1);
 					// ability counts cards dried.
@@ -142,26 +142,26 @@ public class NoteLogic : MonoBehaviour
 					down = false;
 				}
 			}
-			if (!(((Component)this).transform.localPosition.y <= -400))
+			if (!(transform.localPosition.y <= -400))
 			{
 				if (!down)
 				{
 					if (allowGain)
 					{
 						allowGain = false;
-						((Component)this).audio.volume = 0.15f;
-						((Component)this).audio.PlayOneShot(gainSound);
+						audio.volume = 0.15f;
+						audio.PlayOneShot(gainSound);
 					}
 				}
 			}
-			if (!(((Component)this).transform.localPosition.y <= -0.25f))
+			if (!(transform.localPosition.y <= -0.25f))
 			{
 				if (!down)
 				{
 					down = true;
-					Vector3 settled = ((Component)this).transform.localPosition;
+					Vector3 settled = transform.localPosition;
 					settled.y = 0;
-					((Component)this).transform.localPosition = settled;
+					transform.localPosition = settled;
 					manager.wetCard = false;
 					manager.allowControl = true;
 					yield break;
@@ -185,9 +185,9 @@ public class NoteLogic : MonoBehaviour
 				{
 					if (inputManager.action == 1)
 					{
-						((Component)this).audio.volume = 0.4f;
-						((Component)this).audio.pitch = 1;
-						((Component)this).audio.PlayOneShot(scrollSound);
+						audio.volume = 0.4f;
+						audio.pitch = 1;
+						audio.PlayOneShot(scrollSound);
 						if (manager.selectedCard < cardNum)
 						{
 							manager.selectedCard = manager.selectedCard + 1;
@@ -204,7 +204,7 @@ public class NoteLogic : MonoBehaviour
 
 	public virtual void Over()
 	{
-		if (((Collider2D)box).bounds.Contains(inputManager.guiPos))
+		if (box.bounds.Contains(inputManager.guiPos))
 		{
 			overHere = true;
 			manager.over = true;
@@ -217,7 +217,7 @@ public class NoteLogic : MonoBehaviour
 	/// </summary>
 	public virtual void Exit()
 	{
-		if (!((Collider2D)box).bounds.Contains(inputManager.guiPos))
+		if (!box.bounds.Contains(inputManager.guiPos))
 		{
 			if (overHere)
 			{

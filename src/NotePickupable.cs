@@ -22,8 +22,8 @@ public class NotePickupable : MonoBehaviour
 
 	public virtual void Start()
 	{
-		manager = ((NoteGUI)(GameObject.Find("Cards").GetComponent("NoteGUI")));
-		player = ((Move)(GameObject.Find("Player").GetComponent("Move")));
+		manager = (NoteGUI)GameObject.Find("Cards").GetComponent("NoteGUI");
+		player = (Move)GameObject.Find("Player").GetComponent("Move");
 	}
 
 	/// <summary>
@@ -46,7 +46,7 @@ public class NotePickupable : MonoBehaviour
 			umbrella = false;
 			player.hasUmbrella = true;
 		}
-		UnityEngine.Object.Destroy(((Component)this).gameObject);
+		UnityEngine.Object.Destroy(gameObject);
 	}
 
 	public virtual void Main()

@@ -41,7 +41,7 @@ public class PickupIcon : MonoBehaviour {
 	public virtual void Start () {
 		 // Over() plays through the inherited audio property, which needs this AudioSource on the
 		 // same object.
-		 gameObject.AddComponent((typeof(AudioSource)));
+		 gameObject.AddComponent(typeof(AudioSource));
 		
 		scaler = (IconScaleToCamera)GetComponent("IconScaleToCamera");
 		circle = (CircleCollider2D)GetComponent(typeof(CircleCollider2D));

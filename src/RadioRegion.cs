@@ -42,14 +42,14 @@ public class RadioRegion : MonoBehaviour
 		if (Application.isPlaying)
 		{
 			player = GameObject.Find("Player").transform;
-			manager = ((FootSteps)(GameObject.Find("FootSteps").GetComponent("FootSteps")));
+			manager = (FootSteps)GameObject.Find("FootSteps").GetComponent("FootSteps");
 			wait = true;
 			// The clip plays from the start at volume 0. Fading only changes the volume and never
 			// restarts playback.
-			base.audio.volume = 0;
-			base.audio.clip = transmission;
-			base.audio.loop = true;
-			base.audio.Play();
+			audio.volume = 0;
+			audio.clip = transmission;
+			audio.loop = true;
+			audio.Play();
 		}
 	}
 
@@ -57,10 +57,10 @@ public class RadioRegion : MonoBehaviour
 	{
 		if (Application.isPlaying)
 		{
-			if (!(((Component)player).transform.position.x <= one.position.x)
-				&& !(((Component)player).transform.position.x >= two.position.x)
-				&& !(((Component)player).transform.position.y >= two.position.y)
-				&& !(((Component)player).transform.position.y <= one.position.y))
+			if (!(player.transform.position.x <= one.position.x)
+				&& !(player.transform.position.x >= two.position.x)
+				&& !(player.transform.position.y >= two.position.y)
+				&& !(player.transform.position.y <= one.position.y))
 			{
 				// miniWait makes sure only one timer runs per stay. It resets whenever the player
 				// leaves.
@@ -72,7 +72,7 @@ public class RadioRegion : MonoBehaviour
 				}
 				if (!wait)
 				{
-					base.audio.volume = Mathf.MoveTowards(base.audio.volume, maxVolume, Time.deltaTime * speed);
+					audio.volume = Mathf.MoveTowards(audio.volume, maxVolume, Time.deltaTime * speed);
 				}
 			}
 			else
@@ -81,7 +81,7 @@ public class RadioRegion : MonoBehaviour
 				if (timer != null) StopCoroutine(timer);
 				wait = true;
 				// Fading out always uses rate 1 per second, whatever speed is set to.
-				base.audio.volume = Mathf.MoveTowards(base.audio.volume, 0, Time.deltaTime);
+				audio.volume = Mathf.MoveTowards(audio.volume, 0, Time.deltaTime);
 			}
 		}
 		DebugLines();

@@ -30,7 +30,7 @@ public class ReadNotes : MonoBehaviour {
 	}
 	
 	public virtual void Start () {
-		 gameObject.AddComponent((typeof(AudioSource)));
+		 gameObject.AddComponent(typeof(AudioSource));
 		
 		scaler = (IconScaleToCamera)GetComponent("IconScaleToCamera");
 		// Cards holds the NoteGUI whose count and show flag gate this icon.
@@ -85,7 +85,7 @@ public class ReadNotes : MonoBehaviour {
 		if(on){	//SELECTED - when selected by player
 			on = false;
 			IconSystem.disabled = true;
-			cards.show = true;;
+			cards.show = true;
 			rend.color = new Color(Mathf.Lerp(rend.color.r, .75f, Time.deltaTime * 4), rend.color.g, rend.color.b, rend.color.a);		//lighten to a dark gray color
 			rend.color = new Color(rend.color.r, Mathf.Lerp(rend.color.g, .75f, Time.deltaTime * 4), rend.color.b, rend.color.a);		//lighten to a dark gray color
 			rend.color = new Color(rend.color.r, rend.color.g, Mathf.Lerp(rend.color.b, .75f, Time.deltaTime * 4), rend.color.a);		//lighten to a dark gray color

@@ -40,7 +40,7 @@ public class SitIcon : MonoBehaviour {
 	
 	public virtual void Start () {
 				
-		 gameObject.AddComponent((typeof(AudioSource)));
+		 gameObject.AddComponent(typeof(AudioSource));
 
 		scaler = (IconScaleToCamera)GetComponent("IconScaleToCamera");
 		circle = (CircleCollider2D)GetComponent(typeof(CircleCollider2D));

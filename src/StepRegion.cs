@@ -26,7 +26,7 @@ public class StepRegion : MonoBehaviour
 	public virtual void Start()
 	{
 		player = GameObject.Find("Player").transform;
-		manager = ((FootSteps)(GameObject.Find("FootSteps").GetComponent("FootSteps")));
+		manager = (FootSteps)GameObject.Find("FootSteps").GetComponent("FootSteps");
 	}
 
 	public virtual void Update()
@@ -34,13 +34,13 @@ public class StepRegion : MonoBehaviour
 		if (Application.isPlaying)
 		{
 			// Corner one must be lower-left and two upper-right for this test to match anything.
-			if (!(((Component)player).transform.position.x <= one.position.x))
+			if (!(player.transform.position.x <= one.position.x))
 			{
-				if (!(((Component)player).transform.position.x >= two.position.x))
+				if (!(player.transform.position.x >= two.position.x))
 				{
-					if (!(((Component)player).transform.position.y >= two.position.y))
+					if (!(player.transform.position.y >= two.position.y))
 					{
-						if (!(((Component)player).transform.position.y <= one.position.y))
+						if (!(player.transform.position.y <= one.position.y))
 						{
 							StepSet();
 						}
