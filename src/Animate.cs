@@ -175,7 +175,6 @@ public class Animate : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
 		// allowFinal makes the ending coroutine start only once even though the mode stays -100.
 		if (player.mode == -100 && allowFinal)
 		{
@@ -187,7 +186,7 @@ public class Animate : MonoBehaviour
 			control.speed = 0.6f;
 			control.runtimeAnimatorController = slowWalkTrans;
 			// Leaving the slow transition depends on this exact sprite name; renaming the frame
-			// leaves the hero stuck in mode -20... in mode -30.
+			// leaves the hero stuck in mode -30.
 			if (rend.sprite.name == "spr_walktransition_strip13_12")
 			{
 				player.mode = 1;
@@ -217,7 +216,7 @@ public class Animate : MonoBehaviour
 				rend.sortingOrder = 1000;
 				// allowUmbrellaSpawn is never set back to true here, so the flying umbrella spawns
 				// once at most.
-				if (rend.sprite.name == "spr_lose_umbrella_1_strip24_11" && allowUmbrellaSpawn == flag)
+				if (rend.sprite.name == "spr_lose_umbrella_1_strip24_11" && allowUmbrellaSpawn)
 				{
 					allowUmbrellaSpawn = false;
 					GameObject spawnedUmbrella = (GameObject)UnityEngine.Object.Instantiate(flyingUmbrella, transform.position, transform.rotation);
@@ -737,17 +736,17 @@ public class Animate : MonoBehaviour
 		{
 			// A pickup turns into a note (10), umbrella (20) or log (30) pickup; note is checked
 			// first, then umbrella, then log, and the used flag is cleared.
-			if (player.pickupNote == flag)
+			if (player.pickupNote)
 			{
 				player.mode = 10;
 				player.pickupNote = false;
 			}
-			else if (player.pickupUmbrella == flag)
+			else if (player.pickupUmbrella)
 			{
 				player.mode = 20;
 				player.pickupUmbrella = false;
 			}
-			else if (player.pickupLog == flag)
+			else if (player.pickupLog)
 			{
 				player.mode = 30;
 				player.pickupLog = false;

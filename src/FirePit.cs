@@ -42,8 +42,6 @@ public class FirePit : MonoBehaviour {
 	/// advances 0 to 1 and 2 to 3.
 	/// </summary>
 	public void Update () {
-	bool temp = true;
-	
 	if(animState == 0){
 	control.speed = 0;
 	control.enabled = false;
@@ -89,9 +87,8 @@ public class FirePit : MonoBehaviour {
 	
 	if(fireState == 0){
 	
-		// temp is always true, so the engulf sound plays only on the frame the animator is still
-		// disabled from state 2.
-		if(control.enabled != temp){
+		// The engulf sound plays only on the frame the animator is still disabled from state 2.
+		if(!control.enabled){
 	
 		audio.volume = .25f;
 		audio.pitch = 1.5f;

@@ -39,14 +39,12 @@ rend = (SpriteRenderer)GameObject.Find("Display").GetComponent(typeof(SpriteRend
 
 public void Update()
 {
-bool yup = true;
-
 // A sound plays only on the first frame one of these sprites is shown; allowStep rearms only when
 // a non-listed sprite appears, so consecutive listed sprites give a single step.
 if (rend.sprite == frames[0] || rend.sprite == frames[1] || rend.sprite == frames[2] || rend.sprite == frames[3] ||rend.sprite == frames[4] || rend.sprite == frames[5] || rend.sprite == frames[6] || rend.sprite == frames[7] || rend.sprite == frames[8] || rend.sprite == frames[9] || rend.sprite == frames[10] || rend.sprite == frames[11] ||rend.sprite == frames[12] || rend.sprite == frames[13] || rend.sprite == frames[14] || rend.sprite == frames[15] || rend.sprite == frames[16] || rend.sprite == frames[17] || rend.sprite == frames[18] || rend.sprite == frames[19] || rend.sprite == frames[20] || rend.sprite == frames[21])
 {
 // play sounds
-if (allowStep == yup)
+if (allowStep)
 {
 allowStep = false;
 

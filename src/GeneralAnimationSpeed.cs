@@ -20,8 +20,7 @@ public class GeneralAnimationSpeed : MonoBehaviour
         {
             // Integer Range excludes the top value, so this yields 1 or 2: a 50% chance of
             // flipping.
-            int ran = Random.Range(1, 3);
-            if (ran == 1)
+            if (Random.Range(1, 3) == 1)
             {
                 float x1 = transform.localScale.x * -1;
                 Vector3 scale = transform.localScale;

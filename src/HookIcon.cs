@@ -41,8 +41,7 @@ public class HookIcon : MonoBehaviour
 		
 		rend = GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
 		
-		int passVar = 0 ;
-		rend.color = new Color(rend.color.r,rend.color.g,rend.color.b,passVar);
+		rend.color = new Color(rend.color.r,rend.color.g,rend.color.b,0);
 		
 		wiggleSpeed = UnityEngine.Random.Range(1f,4f);
 	}

@@ -55,8 +55,7 @@ public class LeapIcon : MonoBehaviour
 		
 		rend = GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
 		
-		int passVar = 0 ;
-		rend.color = new Color(rend.color.r,rend.color.g,rend.color.b,passVar);
+		rend.color = new Color(rend.color.r,rend.color.g,rend.color.b,0);
 		
 		wiggleSpeed = UnityEngine.Random.Range(1f,4f);
 		// The three leap points are lifted 48 units once at start; calling Start again or sharing

@@ -33,13 +33,11 @@ public class LightningStrike : MonoBehaviour {
 	/// fades the cover in and quits the application.
 	/// </summary>
 	public IEnumerator Run () {
-		bool fn = true;
-
 		symbolAni.speed = 0.5f;
 		symbolAni.runtimeAnimatorController = symbolIdle;
 		
 		// Polls once per frame; nothing happens until another script sets go to true.
-		while(go != fn) {
+		while(!go) {
 			yield return null;
 		}
 

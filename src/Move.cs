@@ -118,7 +118,6 @@ public class Move : MonoBehaviour {
 	
 	
 	void Walk () {
-		if(true){
 		
 		if(umbrella) {
 			Vector3 rightPos = right.localPosition;
@@ -206,7 +205,7 @@ public class Move : MonoBehaviour {
 			ActionCheck();
 		}
 		CheckReset();
-	} }
+	}
 	
 	void ActionCheck(){
 		if(nextAction == -5){

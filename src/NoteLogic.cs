@@ -106,12 +106,11 @@ public class NoteLogic : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Lowers the card toward -225. Passing -200 triggers the drying once (down==ga). It then rises
+	/// Lowers the card toward -225. Passing -200 triggers the drying once. It then rises
 	/// back to 0, playing the gain sound once, and snaps flat above -0.25 to release control.
 	/// </summary>
 	public virtual IEnumerator Down()
 	{
-		bool ga = true;
 		bool down = true;
 		while (true)
 		{
@@ -129,7 +128,7 @@ public class NoteLogic : MonoBehaviour
 			}
 			if (!(transform.localPosition.y >= -200))
 			{
-				if (down == ga)
+				if (down)
 				{
 					audio.volume = 1;
 					audio.PlayOneShot(fireSound);

@@ -93,9 +93,8 @@ public class RadioRegion : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator timeCheck()
 	{
-		bool b = true;
 		yield return new WaitForSeconds(waitTime);
-		if (miniWait == b)
+		if (miniWait)
 		{
 			wait = false;
 		}

@@ -28,12 +28,10 @@ public class ShowRightClick : MonoBehaviour
 
     public IEnumerator Run()
     {
-        bool yup = true;
-
         // Runs every frame for the object's lifetime.
         while (true)
         {
-            if (player.hasUmbrella && allow == yup && allow2 == yup)
+            if (player.hasUmbrella && allow && allow2)
             {
                 rend.enabled = true;
                 control.speed = 0.5f;
