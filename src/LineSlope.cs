@@ -33,9 +33,8 @@ public class LineSlope : MonoBehaviour
             // Divides by the horizontal gap, so point1 and point2 must not share an x.
             slope = (point2.position.y - point1.position.y) / (point2.position.x - point1.position.x);
 
-            // Nested ternaries act as AND: inside top/bottom, strictly between the points' x, and
-            // in player mode 0, 1 or -20.
-            if (player.gameObject.transform.position.y < top.position.y ? player.gameObject.transform.position.y > bottom.position.y ? player.gameObject.transform.position.x > point1.position.x ? player.gameObject.transform.position.x < point2.position.x ? player.mode == 0 | player.mode == 1 | player.mode == -20 : false : false : false : false)
+            // Inside top/bottom, strictly between the points' x, and in player mode 0, 1 or -20.
+            if (player.gameObject.transform.position.y < top.position.y && player.gameObject.transform.position.y > bottom.position.y && player.gameObject.transform.position.x > point1.position.x && player.gameObject.transform.position.x < point2.position.x && (player.mode == 0 || player.mode == 1 || player.mode == -20))
             {
                 // The 48 offset keeps the player's pivot above the line, as the foot height.
                 float y = slope * (player.gameObject.transform.position.x - point1.position.x) + point1.position.y + 48;

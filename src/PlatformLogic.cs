@@ -81,7 +81,7 @@ public class PlatformLogic : MonoBehaviour
         }
         // PLATFORM HOVER
 
-        if (player.gameObject.transform.position.x > leap1.gameObject.transform.position.x ? player.gameObject.transform.position.y > 1400 : false)
+        if (player.gameObject.transform.position.x > leap1.gameObject.transform.position.x && player.gameObject.transform.position.y > 1400)
         {
             leap1.shutDown = true;
 
@@ -97,7 +97,7 @@ public class PlatformLogic : MonoBehaviour
                 ledge.state = 1;
         }
 
-        if (player.gameObject.transform.position.x > leap2.gameObject.transform.position.x ? player.gameObject.transform.position.y > 1400 : false)
+        if (player.gameObject.transform.position.x > leap2.gameObject.transform.position.x && player.gameObject.transform.position.y > 1400)
         {
             leap2.shutDown = true;
 
@@ -136,7 +136,7 @@ public class PlatformLogic : MonoBehaviour
             }
         }
 
-        if (player.gameObject.transform.position.x > leap3.gameObject.transform.position.x ? player.gameObject.transform.position.y > 1400 : false)
+        if (player.gameObject.transform.position.x > leap3.gameObject.transform.position.x && player.gameObject.transform.position.y > 1400)
         {
             leap3.shutDown = true;
 

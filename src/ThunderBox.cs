@@ -43,9 +43,8 @@ public class ThunderBox : MonoBehaviour
     {
         if (Application.isPlaying)
         {
-            // Nested ternaries act as AND; one must be lower-left of two for the box to hold
-            // anything.
-            if (player.transform.position.x > one.position.x ? player.transform.position.x < two.position.x ? player.transform.position.y < two.position.y ? player.transform.position.y > one.position.y : false : false : false)
+            // one must be lower-left of two for the box to hold anything.
+            if (player.transform.position.x > one.position.x && player.transform.position.x < two.position.x && player.transform.position.y < two.position.y && player.transform.position.y > one.position.y)
             {
                 allow = true;
                 audio.volume = maxVolume;

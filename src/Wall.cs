@@ -26,11 +26,11 @@ public class Wall : MonoBehaviour
     {
         // Only entering sets activeWall; leaving does not clear it, so the last wall entered stays
         // active.
-        if (player.gameObject.transform.position.y < top.position.y ? player.gameObject.transform.position.y > bottom.position.y ? player.gameObject.transform.position.x > left.position.x ? player.gameObject.transform.position.x < right.position.x : false : false : false)
+        if (player.gameObject.transform.position.y < top.position.y && player.gameObject.transform.position.y > bottom.position.y && player.gameObject.transform.position.x > left.position.x && player.gameObject.transform.position.x < right.position.x)
             player.activeWall = gameObject;
 
         if (player.activeWall == gameObject)
-            if (player.mode == 0 | player.mode == 1)
+            if (player.mode == 0 || player.mode == 1)
             {
                 // wall.x holds the left edge and wall.y the right edge, both x values.
                 player.wall.x = left.position.x;
