@@ -198,9 +198,8 @@ public class Animate : MonoBehaviour
 			{
 				control.speed = 0.8f;
 				control.runtimeAnimatorController = walkUmbrella;
-				float newX = Mathf.MoveTowards(player.gameObject.transform.position.x, umbrellaPos, Time.deltaTime * player.speed);
 				Vector3 walkPosition = player.gameObject.transform.position;
-				walkPosition.x = newX;
+				walkPosition.x = Mathf.MoveTowards(player.gameObject.transform.position.x, umbrellaPos, Time.deltaTime * player.speed);
 				player.gameObject.transform.position = walkPosition;
 				// MoveTowards lands exactly on umbrellaPos, so this exact float compare does end
 				// the walk.
@@ -256,9 +255,8 @@ public class Animate : MonoBehaviour
 				{
 					// While falling the hero drops 250 units per second, e.g. about 4.2 units at
 					// 60 fps.
-					float newY = player.gameObject.transform.position.y - Time.deltaTime * 250f;
 					Vector3 fallPosition = player.gameObject.transform.position;
-					fallPosition.y = newY;
+					fallPosition.y = player.gameObject.transform.position.y - Time.deltaTime * 250f;
 					player.gameObject.transform.position = fallPosition;
 				}
 				control.speed = 2f;
@@ -420,9 +418,8 @@ public class Animate : MonoBehaviour
 		if (player.mode == 2)
 		{
 			// Turns the hero to match the scale of the target object before the fire animation.
-			float targetScaleX = player.targetObject.transform.localScale.x;
 			Vector3 fireScale = player.gameObject.transform.localScale;
-			fireScale.x = targetScaleX;
+			fireScale.x = player.targetObject.transform.localScale.x;
 			player.gameObject.transform.localScale = fireScale;
 			control.speed = 0.9f;
 			if (player.umbrella)
@@ -572,11 +569,10 @@ public class Animate : MonoBehaviour
 						overlayLeft.y = player.climbGrabPos.position.y + 47f;
 						climbOverlay.transform.position = overlayLeft;
 					}
-					float playerScaleX = player.gameObject.transform.localScale.x;
 					// The overlay shows the last climb frame at the final spot while the sprite is
 					// hidden; ResetImages swaps them back.
 					Vector3 overlayScale = climbOverlay.transform.localScale;
-					overlayScale.x = playerScaleX;
+					overlayScale.x = player.gameObject.transform.localScale.x;
 					climbOverlay.transform.localScale = overlayScale;
 					climbOverlay.active = true;
 					rend.enabled = false;

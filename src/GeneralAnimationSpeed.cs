@@ -22,9 +22,8 @@ public class GeneralAnimationSpeed : MonoBehaviour
             // flipping.
             if (Random.Range(1, 3) == 1)
             {
-                float x1 = transform.localScale.x * -1;
                 Vector3 scale = transform.localScale;
-                scale.x = x1;
+                scale.x = transform.localScale.x * -1;
                 transform.localScale = scale;
             }
         }

@@ -59,21 +59,18 @@ public class HookIcon : MonoBehaviour
 			// at 0.02 s closes 10 percent, so the icon eases in but only exactly lands if that
 			// product reaches 1.
 			transform.position = Vector2.Lerp(transform.position , target.position+(Vector3)offSet , Time.deltaTime*speed);
-			float passVar = Mathf.Lerp(rend.color.a , 1 , Time.deltaTime*speed);
-			rend.color = new Color(rend.color.r,rend.color.g,rend.color.b,passVar);
+			rend.color = new Color(rend.color.r,rend.color.g,rend.color.b,Mathf.Lerp(rend.color.a , 1 , Time.deltaTime*speed));
 		}
 		else if(!on)
 		{
 			// While the system is off and the icon is not picked, it slides back onto the
 			// IconSystem and fades to invisible.
 			transform.position = Vector2.Lerp(transform.position , IconSystem.gameObject.transform.position , Time.deltaTime*speed);
-			float passVar = Mathf.Lerp(rend.color.a , 0 , Time.deltaTime*speed);
-			rend.color = new Color(rend.color.r,rend.color.g,rend.color.b,passVar);
+			rend.color = new Color(rend.color.r,rend.color.g,rend.color.b,Mathf.Lerp(rend.color.a , 0 , Time.deltaTime*speed));
 		}
 		else{
 			transform.position = Vector2.Lerp(transform.position , target.position+(Vector3)offSet , Time.deltaTime*speed);
-			float passVar = Mathf.Lerp(rend.color.a , 1 , Time.deltaTime*speed);
-			rend.color = new Color(rend.color.r,rend.color.g,rend.color.b,passVar);
+			rend.color = new Color(rend.color.r,rend.color.g,rend.color.b,Mathf.Lerp(rend.color.a , 1 , Time.deltaTime*speed));
 		}
 		
 		// Only player modes 0 and 1 leave the system enabled; this is written every frame, so
@@ -91,9 +88,9 @@ public class HookIcon : MonoBehaviour
 			// stretched.
 			if(player.nextAction == -1){
 				player.targetSet = false;
-				Vector3 passScale = player.gameObject.transform.localScale ;
-				passScale.x = direction ;
-				player.gameObject.transform.localScale = passScale ;
+				Vector3 facing = player.gameObject.transform.localScale ;
+				facing.x = direction ;
+				player.gameObject.transform.localScale = facing ;
 				if(resetPull){
 					StartCoroutine(Reset());
 				}	
@@ -109,20 +106,17 @@ public class HookIcon : MonoBehaviour
 			}
 			// Skipped once the resets above let go, so their stop in place holds.
 			if(on) player.targetPos.x = standPos.position.x;
-			float passVar = Mathf.Lerp(rend.color.r , 0.75f , Time.deltaTime*4);
-			Color passAlpha = rend.color ;
-			passAlpha.r = passVar ;
-			rend.color = passAlpha ;
+			Color tint = rend.color ;
+			tint.r = Mathf.Lerp(rend.color.r , 0.75f , Time.deltaTime*4);
+			rend.color = tint ;
 			
-			passVar = Mathf.Lerp(rend.color.g , 0.75f , Time.deltaTime*4);
-			passAlpha = rend.color ;
-			passAlpha.g = passVar ;
-			rend.color = passAlpha ;
+			tint = rend.color ;
+			tint.g = Mathf.Lerp(rend.color.g , 0.75f , Time.deltaTime*4);
+			rend.color = tint ;
 			
-			passVar = Mathf.Lerp(rend.color.b , 0.75f , Time.deltaTime*4);
-			passAlpha = rend.color ;
-			passAlpha.b = passVar ;
-			rend.color = passAlpha ;
+			tint = rend.color ;
+			tint.b = Mathf.Lerp(rend.color.b , 0.75f , Time.deltaTime*4);
+			rend.color = tint ;
 			if(!over)
 			{
 				// A click away from the icon cancels the pick and hands the player back an idle
@@ -136,55 +130,46 @@ public class HookIcon : MonoBehaviour
 		}
 		else if(!over){
 			scaler.on = false;
-			float passVar = Mathf.Lerp(rend.color.r , 1 , Time.deltaTime*4);
-			Color passAlpha = rend.color ;
-			passAlpha.r = passVar ;
-			rend.color = passAlpha ;
+			Color tint = rend.color ;
+			tint.r = Mathf.Lerp(rend.color.r , 1 , Time.deltaTime*4);
+			rend.color = tint ;
 			
-			passVar = Mathf.Lerp(rend.color.g , 1 , Time.deltaTime*4);
-			passAlpha = rend.color ;
-			passAlpha.g = passVar ;
-			rend.color = passAlpha ;
+			tint = rend.color ;
+			tint.g = Mathf.Lerp(rend.color.g , 1 , Time.deltaTime*4);
+			rend.color = tint ;
 			
-			passVar = Mathf.Lerp(rend.color.b , 1 , Time.deltaTime*4);
-			passAlpha = rend.color ;
-			passAlpha.b = passVar ;
-			rend.color = passAlpha ;
+			tint = rend.color ;
+			tint.b = Mathf.Lerp(rend.color.b , 1 , Time.deltaTime*4);
+			rend.color = tint ;
 		}
 		
 		if(over)
 		{
-			float passVar = Mathf.Lerp(rend.color.r , 0.75f , Time.deltaTime*4);
-			Color passAlpha = rend.color ;
-			passAlpha.r = passVar ;
-			rend.color = passAlpha ;
+			Color tint = rend.color ;
+			tint.r = Mathf.Lerp(rend.color.r , 0.75f , Time.deltaTime*4);
+			rend.color = tint ;
 			
-			passVar = Mathf.Lerp(rend.color.g , 0.75f , Time.deltaTime*4);
-			passAlpha = rend.color ;
-			passAlpha.g = passVar ;
-			rend.color = passAlpha ;
+			tint = rend.color ;
+			tint.g = Mathf.Lerp(rend.color.g , 0.75f , Time.deltaTime*4);
+			rend.color = tint ;
 			
-			passVar = Mathf.Lerp(rend.color.b , 0.75f , Time.deltaTime*4);
-			passAlpha = rend.color ;
-			passAlpha.b = passVar ;
-			rend.color = passAlpha ;
+			tint = rend.color ;
+			tint.b = Mathf.Lerp(rend.color.b , 0.75f , Time.deltaTime*4);
+			rend.color = tint ;
 		}
 		else
 		if(!on){
-			float passVar = Mathf.Lerp(rend.color.r , 1 , Time.deltaTime*4);
-			Color passAlpha = rend.color ;
-			passAlpha.r = passVar ;
-			rend.color = passAlpha ;
+			Color tint = rend.color ;
+			tint.r = Mathf.Lerp(rend.color.r , 1 , Time.deltaTime*4);
+			rend.color = tint ;
 			
-			passVar = Mathf.Lerp(rend.color.g , 1 , Time.deltaTime*4);
-			passAlpha = rend.color ;
-			passAlpha.g = passVar ;
-			rend.color = passAlpha ;
+			tint = rend.color ;
+			tint.g = Mathf.Lerp(rend.color.g , 1 , Time.deltaTime*4);
+			rend.color = tint ;
 			
-			passVar = Mathf.Lerp(rend.color.b , 1 , Time.deltaTime*4);
-			passAlpha = rend.color ;
-			passAlpha.b = passVar ;
-			rend.color = passAlpha ;
+			tint = rend.color ;
+			tint.b = Mathf.Lerp(rend.color.b , 1 , Time.deltaTime*4);
+			rend.color = tint ;
 		}
 
 		Over();

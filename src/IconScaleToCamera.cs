@@ -31,16 +31,14 @@ public class IconScaleToCamera : MonoBehaviour
     {
         // With orthographicSize 540 and scale 135 the base scale is 4; mod adds the growth while
         // on.
-        float scaleX1 = cam.orthographicSize / scale + mod;
-        Vector3 scale1 = transform.localScale;
-        scale1.x = scaleX1;
-        transform.localScale = scale1;
+        Vector3 iconScale = transform.localScale;
+        iconScale.x = cam.orthographicSize / scale + mod;
+        transform.localScale = iconScale;
 
         // Y copies X so the icon stays square.
-        float scaleY2 = transform.localScale.x;
-        Vector3 scale2 = transform.localScale;
-        scale2.y = scaleY2;
-        transform.localScale = scale2;
+        iconScale = transform.localScale;
+        iconScale.y = transform.localScale.x;
+        transform.localScale = iconScale;
 
         // While on, mod eases toward base / 3.5, so the icon grows about 29%.
         if (on)

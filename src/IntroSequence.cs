@@ -72,9 +72,8 @@ public class IntroSequence : MonoBehaviour {
 		// MoveTowards at Time.deltaTime / 2 reaches 0 or 1 exactly, so each fade takes about 2 s
 		// and these exact comparisons do end.
 		while(sundaeLogo.color.a != 1){
-		float a = Mathf.MoveTowards(sundaeLogo.color.a, 1, Time.deltaTime / 2);
 		Color newColor = sundaeLogo.color;
-		newColor.a = a;
+		newColor.a = Mathf.MoveTowards(sundaeLogo.color.a, 1, Time.deltaTime / 2);
 		sundaeLogo.color = newColor;
 		
 		yield return null;
@@ -83,9 +82,8 @@ public class IntroSequence : MonoBehaviour {
 		yield return new WaitForSeconds(1.75f);
 		
 		while(sundaeLogo.color.a != 0){
-		float a = Mathf.MoveTowards(sundaeLogo.color.a, 0, Time.deltaTime / 2);
 		Color newColor = sundaeLogo.color;
-		newColor.a = a;
+		newColor.a = Mathf.MoveTowards(sundaeLogo.color.a, 0, Time.deltaTime / 2);
 		sundaeLogo.color = newColor;
 		
 		yield return null;
@@ -96,9 +94,8 @@ public class IntroSequence : MonoBehaviour {
 		textBox.text = "A Game By";
 		
 		while(textBox.color.a != 1){
-		float a = Mathf.MoveTowards(textBox.color.a, 1, Time.deltaTime / 2);
 		Color newColor = textBox.color;
-		newColor.a = a;
+		newColor.a = Mathf.MoveTowards(textBox.color.a, 1, Time.deltaTime / 2);
 		textBox.color = newColor;
 		
 		yield return null;
@@ -107,9 +104,8 @@ public class IntroSequence : MonoBehaviour {
 		yield return new WaitForSeconds(0.75f);
 		
 		while(textBox.color.a != 0){
-		float a = Mathf.MoveTowards(textBox.color.a, 0, Time.deltaTime / 2);
 		Color newColor = textBox.color;
-		newColor.a = a;
+		newColor.a = Mathf.MoveTowards(textBox.color.a, 0, Time.deltaTime / 2);
 		textBox.color = newColor;
 		
 		yield return null;
@@ -121,9 +117,8 @@ public class IntroSequence : MonoBehaviour {
 		textBox.text = "Alex Doe\nDesign & Programming";
 		
 		while(textBox.color.a != 1){
-		float a = Mathf.MoveTowards(textBox.color.a, 1, Time.deltaTime / 2);
 		Color newColor = textBox.color;
-		newColor.a = a;
+		newColor.a = Mathf.MoveTowards(textBox.color.a, 1, Time.deltaTime / 2);
 		textBox.color = newColor;
 		
 		yield return null;
@@ -132,9 +127,8 @@ public class IntroSequence : MonoBehaviour {
 		yield return new WaitForSeconds(1.25f);
 		
 		while(textBox.color.a != 0){
-		float a = Mathf.MoveTowards(textBox.color.a, 0, Time.deltaTime / 2);
 		Color newColor = textBox.color;
-		newColor.a = a;
+		newColor.a = Mathf.MoveTowards(textBox.color.a, 0, Time.deltaTime / 2);
 		textBox.color = newColor;
 		
 		yield return null;
@@ -145,9 +139,8 @@ public class IntroSequence : MonoBehaviour {
 		textBox.text = "Sam Roe\nArt";
 		
 		while(textBox.color.a != 1){
-		float a = Mathf.MoveTowards(textBox.color.a, 1, Time.deltaTime / 2);
 		Color newColor = textBox.color;
-		newColor.a = a;
+		newColor.a = Mathf.MoveTowards(textBox.color.a, 1, Time.deltaTime / 2);
 		textBox.color = newColor;
 		
 		yield return null;
@@ -156,9 +149,8 @@ public class IntroSequence : MonoBehaviour {
 		yield return new WaitForSeconds(1.25f);
 		
 		while(textBox.color.a != 0){
-		float a = Mathf.MoveTowards(textBox.color.a, 0, Time.deltaTime / 2);
 		Color newColor = textBox.color;
-		newColor.a = a;
+		newColor.a = Mathf.MoveTowards(textBox.color.a, 0, Time.deltaTime / 2);
 		textBox.color = newColor;
 		
 		yield return null;
@@ -169,9 +161,8 @@ public class IntroSequence : MonoBehaviour {
 		textBox.text = "Kim Poe\nMusic and Sound Design";
 		
 		while(textBox.color.a != 1){
-		float a = Mathf.MoveTowards(textBox.color.a, 1, Time.deltaTime / 2);
 		Color newColor = textBox.color;
-		newColor.a = a;
+		newColor.a = Mathf.MoveTowards(textBox.color.a, 1, Time.deltaTime / 2);
 		textBox.color = newColor;
 		
 		yield return null;
@@ -180,9 +171,8 @@ public class IntroSequence : MonoBehaviour {
 		yield return new WaitForSeconds(1.25f);
 		
 		while(textBox.color.a != 0){
-		float a = Mathf.MoveTowards(textBox.color.a, 0, Time.deltaTime / 2);
 		Color newColor = textBox.color;
-		newColor.a = a;
+		newColor.a = Mathf.MoveTowards(textBox.color.a, 0, Time.deltaTime / 2);
 		textBox.color = newColor;
 		
 		yield return null;
@@ -192,9 +182,8 @@ public class IntroSequence : MonoBehaviour {
 		yield return new WaitForSeconds(1f);
 		
 		while(cover.color.a != 0){
-		float a = Mathf.MoveTowards(cover.color.a, 0, Time.deltaTime / 2);
 		Color newColor = cover.color;
-		newColor.a = a;
+		newColor.a = Mathf.MoveTowards(cover.color.a, 0, Time.deltaTime / 2);
 		cover.color = newColor;
 		
 		yield return null;
@@ -228,14 +217,12 @@ public class IntroSequence : MonoBehaviour {
 			
 			// Lerp with deltaTime eases the alpha toward 0 without ever reaching it exactly, so
 			// the logo and prompt keep fading for the rest of the session.
-			float a = Mathf.Lerp(logoRend.color.a, 0f, Time.deltaTime*1);
 			Color newCol = logoRend.color;
-			newCol.a = a;
+			newCol.a = Mathf.Lerp(logoRend.color.a, 0f, Time.deltaTime*1);
 			logoRend.color = newCol;
 			
-			a = Mathf.Lerp(clickRend.color.a, 0f, Time.deltaTime*1);
 			newCol = clickRend.color;
-			newCol.a = a;
+			newCol.a = Mathf.Lerp(clickRend.color.a, 0f, Time.deltaTime*1);
 			clickRend.color = newCol;
 		}
 	}

@@ -11,21 +11,18 @@ public class LINE : MonoBehaviour
 
     public virtual void  Update ()
     {
-        float x1 = (Pos1.position.x + Pos2.position.x) / 2;
-        Vector3 pos1 = transform.position;
-        pos1.x = x1;
-        transform.position = pos1;
+        Vector3 position = transform.position;
+        position.x = (Pos1.position.x + Pos2.position.x) / 2;
+        transform.position = position;
 
-        float y1 = (Pos1.position.y + Pos2.position.y) / 2;
-        Vector3 pos2 = transform.position;
-        pos2.y = y1;
-        transform.position = pos2;
+        position = transform.position;
+        position.y = (Pos1.position.y + Pos2.position.y) / 2;
+        transform.position = position;
 
         // Z scale holds the 2D distance, so the model must be one unit long along its local Z.
-        float z = Vector2.Distance(Pos1.position, Pos2.position);
-        Vector3 scale1 = transform.localScale;
-        scale1.z = z;
-        transform.localScale = scale1;
+        Vector3 scale = transform.localScale;
+        scale.z = Vector2.Distance(Pos1.position, Pos2.position);
+        transform.localScale = scale;
 
         // LookAt runs last so the local Z axis points to Pos2 after moving.
         transform.LookAt(Pos2.position);

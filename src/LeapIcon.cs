@@ -69,8 +69,7 @@ public class LeapIcon : MonoBehaviour
 	public void Update () {
 		if(this.IconSystem.on){
 			transform.position = Vector2.Lerp(transform.position , target.position+(Vector3)offSet , Time.deltaTime*speed);
-			float passVar = Mathf.Lerp(rend.color.a , 1 , Time.deltaTime*speed);
-			rend.color = new Color(rend.color.r,rend.color.g,rend.color.b,passVar);
+			rend.color = new Color(rend.color.r,rend.color.g,rend.color.b,Mathf.Lerp(rend.color.a , 1 , Time.deltaTime*speed));
 			// The collider is off while the icon is fading out, so a hidden icon cannot be
 			// hovered.
 			clickable.enabled = true;
@@ -78,14 +77,12 @@ public class LeapIcon : MonoBehaviour
 		else if(!on)
 		{
 			transform.position = Vector2.Lerp(transform.position , IconSystem.gameObject.transform.position , Time.deltaTime*speed);
-			float passVar = Mathf.Lerp(rend.color.a , 0 , Time.deltaTime*speed);
-			rend.color = new Color(rend.color.r,rend.color.g,rend.color.b,passVar);
+			rend.color = new Color(rend.color.r,rend.color.g,rend.color.b,Mathf.Lerp(rend.color.a , 0 , Time.deltaTime*speed));
 			clickable.enabled = false;
 		}
 		else{
 			transform.position = Vector2.Lerp(transform.position , target.position+(Vector3)offSet , Time.deltaTime*speed);
-			float passVar = Mathf.Lerp(rend.color.a , 1 , Time.deltaTime*speed);
-			rend.color = new Color(rend.color.r,rend.color.g,rend.color.b,passVar);
+			rend.color = new Color(rend.color.r,rend.color.g,rend.color.b,Mathf.Lerp(rend.color.a , 1 , Time.deltaTime*speed));
 			clickable.enabled = true;
 		}
 		
@@ -134,20 +131,17 @@ public class LeapIcon : MonoBehaviour
 				on = false;
 			}
 				
-			float passVar = Mathf.Lerp(rend.color.r , 0.75f , Time.deltaTime*4);
-			Color passAlpha = rend.color ;
-			passAlpha.r = passVar ;
-			rend.color = passAlpha ;
+			Color tint = rend.color ;
+			tint.r = Mathf.Lerp(rend.color.r , 0.75f , Time.deltaTime*4);
+			rend.color = tint ;
 			
-			passVar = Mathf.Lerp(rend.color.g , 0.75f , Time.deltaTime*4);
-			passAlpha = rend.color ;
-			passAlpha.g = passVar ;
-			rend.color = passAlpha ;
+			tint = rend.color ;
+			tint.g = Mathf.Lerp(rend.color.g , 0.75f , Time.deltaTime*4);
+			rend.color = tint ;
 			
-			passVar = Mathf.Lerp(rend.color.b , 0.75f , Time.deltaTime*4);
-			passAlpha = rend.color ;
-			passAlpha.b = passVar ;
-			rend.color = passAlpha ;
+			tint = rend.color ;
+			tint.b = Mathf.Lerp(rend.color.b , 0.75f , Time.deltaTime*4);
+			rend.color = tint ;
 			
 			if(!over)
 			{
@@ -163,55 +157,46 @@ public class LeapIcon : MonoBehaviour
 			
 			
 			
-			float passVar = Mathf.Lerp(rend.color.r , 1 , Time.deltaTime*4);
-			Color passAlpha = rend.color ;
-			passAlpha.r = passVar ;
-			rend.color = passAlpha ;
+			Color tint = rend.color ;
+			tint.r = Mathf.Lerp(rend.color.r , 1 , Time.deltaTime*4);
+			rend.color = tint ;
 			
-			passVar = Mathf.Lerp(rend.color.g , 1 , Time.deltaTime*4);
-			passAlpha = rend.color ;
-			passAlpha.g = passVar ;
-			rend.color = passAlpha ;
+			tint = rend.color ;
+			tint.g = Mathf.Lerp(rend.color.g , 1 , Time.deltaTime*4);
+			rend.color = tint ;
 			
-			passVar = Mathf.Lerp(rend.color.b , 1 , Time.deltaTime*4);
-			passAlpha = rend.color ;
-			passAlpha.b = passVar ;
-			rend.color = passAlpha ;
+			tint = rend.color ;
+			tint.b = Mathf.Lerp(rend.color.b , 1 , Time.deltaTime*4);
+			rend.color = tint ;
 		}
 		
 		if(over)
 		{
-			float passVar = Mathf.Lerp(rend.color.r , 0.75f , Time.deltaTime*4);
-			Color passAlpha = rend.color ;
-			passAlpha.r = passVar ;
-			rend.color = passAlpha ;
+			Color tint = rend.color ;
+			tint.r = Mathf.Lerp(rend.color.r , 0.75f , Time.deltaTime*4);
+			rend.color = tint ;
 			
-			passVar = Mathf.Lerp(rend.color.g , 0.75f , Time.deltaTime*4);
-			passAlpha = rend.color ;
-			passAlpha.g = passVar ;
-			rend.color = passAlpha ;
+			tint = rend.color ;
+			tint.g = Mathf.Lerp(rend.color.g , 0.75f , Time.deltaTime*4);
+			rend.color = tint ;
 			
-			passVar = Mathf.Lerp(rend.color.b , 0.75f , Time.deltaTime*4);
-			passAlpha = rend.color ;
-			passAlpha.b = passVar ;
-			rend.color = passAlpha ;
+			tint = rend.color ;
+			tint.b = Mathf.Lerp(rend.color.b , 0.75f , Time.deltaTime*4);
+			rend.color = tint ;
 		}
 		else
 		if(!on){
-			float passVar = Mathf.Lerp(rend.color.r , 1 , Time.deltaTime*4);
-			Color passAlpha = rend.color ;
-			passAlpha.r = passVar ;
-			rend.color = passAlpha ;
+			Color tint = rend.color ;
+			tint.r = Mathf.Lerp(rend.color.r , 1 , Time.deltaTime*4);
+			rend.color = tint ;
 			
-			passVar = Mathf.Lerp(rend.color.g , 1 , Time.deltaTime*4);
-			passAlpha = rend.color ;
-			passAlpha.g = passVar ;
-			rend.color = passAlpha ;
+			tint = rend.color ;
+			tint.g = Mathf.Lerp(rend.color.g , 1 , Time.deltaTime*4);
+			rend.color = tint ;
 			
-			passVar = Mathf.Lerp(rend.color.b , 1 , Time.deltaTime*4);
-			passAlpha = rend.color ;
-			passAlpha.b = passVar ;
-			rend.color = passAlpha ;
+			tint = rend.color ;
+			tint.b = Mathf.Lerp(rend.color.b , 1 , Time.deltaTime*4);
+			rend.color = tint ;
 		}
 		
 		// Runs after the picked-state logic, unlike the hook icon, so this frame's movement uses

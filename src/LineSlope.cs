@@ -37,9 +37,8 @@ public class LineSlope : MonoBehaviour
             if (player.gameObject.transform.position.y < top.position.y && player.gameObject.transform.position.y > bottom.position.y && player.gameObject.transform.position.x > point1.position.x && player.gameObject.transform.position.x < point2.position.x && (player.mode == 0 || player.mode == 1 || player.mode == -20))
             {
                 // The 48 offset keeps the player's pivot above the line, as the foot height.
-                float y = slope * (player.gameObject.transform.position.x - point1.position.x) + point1.position.y + 48;
                 Vector3 pos = player.gameObject.transform.position;
-                pos.y = y;
+                pos.y = slope * (player.gameObject.transform.position.x - point1.position.x) + point1.position.y + 48;
                 player.gameObject.transform.position = pos;
             }
         }

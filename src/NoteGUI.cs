@@ -140,8 +140,8 @@ public class NoteGUI : MonoBehaviour
 		}
 		// Target x is (selectedCard-1)*-192. Example: card 3 gives -384. inView means the strip is
 		// within 1 unit of it.
-		float a = (selectedCard - 1) * -192;
-		if (!(transform.position.x <= a - 1) && !(transform.position.x >= a + 1))
+		float targetX = (selectedCard - 1) * -192;
+		if (!(transform.position.x <= targetX - 1) && !(transform.position.x >= targetX + 1))
 		{
 			inView = true;
 		}
@@ -150,7 +150,7 @@ public class NoteGUI : MonoBehaviour
 			inView = false;
 		}
 		Vector3 position = transform.position;
-		position.x = Mathf.Lerp(transform.position.x, (selectedCard - 1) * -192, Time.deltaTime * 4);
+		position.x = Mathf.Lerp(transform.position.x, targetX, Time.deltaTime * 4);
 		transform.position = position;
 	}
 

@@ -16,24 +16,20 @@ public class Particle : MonoBehaviour
         renderer.material.color = Color.blue;
         // Integer Random.Range excludes the max, so the first scale is 1 to 5; respawns use 1 to
         // 2.
-        int x = Random.Range(1, 6);
         Vector3 scale = transform.localScale;
-        scale.x = x;
+        scale.x = Random.Range(1, 6);
         transform.localScale = scale;
         // Y scale is copied from x so the drop stays square.
-        var y = transform.localScale.x;
-        
         scale = transform.localScale;
-        scale.y = y;
+        scale.y = transform.localScale.x;
         transform.localScale = scale;
         //SPAWN ANYWHERE ON THE X AXIS
         transform.localPosition = new Vector2(Random.Range(-100, 101), 0);
         //GIVE IT A RANDOM SPEED
         speed = Random.Range(300, 401);
         //Angle it differently
-        x = Random.Range(0, 361);
         Vector3 angles = transform.eulerAngles;
-        angles.z = x;
+        angles.z = Random.Range(0, 361);
         transform.eulerAngles = angles;
     }
 
@@ -55,21 +51,17 @@ public class Particle : MonoBehaviour
             //CHANGE POINT OF SPAWN
             transform.localPosition = new Vector2(Random.Range(-100, 101), 0);
             // Range(1, 3) gives only 1 or 2, smaller than the 1 to 5 used in Start.
-            int x = Random.Range(1, 3);
             Vector3 scale = transform.localScale;
-            scale.x = x;
+            scale.x = Random.Range(1, 3);
             transform.localScale = scale;
-            float y = transform.localScale.x;
-
             scale = transform.localScale;
-            scale.y = y;
+            scale.y = transform.localScale.x;
             transform.localScale = scale;
             //CHANGE THE SPEED
             speed = Random.Range(300, 401);
             //Angle it differently
-            x = Random.Range(0, 361);
             Vector3 angles = transform.eulerAngles;
-            angles.z = x;
+            angles.z = Random.Range(0, 361);
             transform.eulerAngles = angles;
         }
     }

@@ -66,17 +66,15 @@ public class PlatformLogic : MonoBehaviour
         if (plat1Hover)
         {
             // Sine of real time gives a bob of plus or minus 5 units, ignoring Time.timeScale.
-            float y1 = plat1SaveY+Mathf.Sin(Time.realtimeSinceStartup)*5;
             Vector3 pos1 = plat1.gameObject.transform.position;
-            pos1.y = y1;
+            pos1.y = plat1SaveY+Mathf.Sin(Time.realtimeSinceStartup)*5;
             plat1.gameObject.transform.position = pos1;
         }
         if (plat2Hover)
         {
             // Minus sign puts this platform in opposite phase to the first one.
-            float y2 = plat2SaveY-Mathf.Sin(Time.realtimeSinceStartup)*5;
             Vector3 pos2 = plat2.gameObject.transform.position;
-            pos2.y = y2;
+            pos2.y = plat2SaveY-Mathf.Sin(Time.realtimeSinceStartup)*5;
             plat2.gameObject.transform.position = pos2;
         }
         // PLATFORM HOVER
@@ -121,15 +119,13 @@ public class PlatformLogic : MonoBehaviour
 
                 // Speed starts at 125 and grows 500 per second, so the fall accelerates; after one
                 // second it moves at about 625 per second.
-                float y = plat1.gameObject.transform.position.y - Time.deltaTime * plat1Speed;
                 Vector3 pos1 = plat1.gameObject.transform.position;
-                pos1.y = y;
+                pos1.y = plat1.gameObject.transform.position.y - Time.deltaTime * plat1Speed;
                 plat1.gameObject.transform.position = pos1;
 
                 // Tilt rate is speed / 5, so the platform spins faster as it falls.
-                float z = plat1.gameObject.transform.eulerAngles.z - Time.deltaTime * plat1Speed / 5;
                 Vector3 rot1 = plat1.gameObject.transform.eulerAngles;
-                rot1.z = z;
+                rot1.z = plat1.gameObject.transform.eulerAngles.z - Time.deltaTime * plat1Speed / 5;
                 plat1.gameObject.transform.eulerAngles = rot1;
 
                 plat1Speed += Time.deltaTime * 500;
@@ -151,15 +147,13 @@ public class PlatformLogic : MonoBehaviour
             {
                 plat2Hover = false;
 
-                float y = plat2.gameObject.transform.position.y - Time.deltaTime * plat2Speed;
                 Vector3 pos2 = plat2.gameObject.transform.position;
-                pos2.y = y;
+                pos2.y = plat2.gameObject.transform.position.y - Time.deltaTime * plat2Speed;
                 plat2.gameObject.transform.position = pos2;
 
-                float z = plat2.gameObject.transform.eulerAngles.z + Time.deltaTime * plat2Speed / 5;
-                Vector3 rot1 = plat2.gameObject.transform.eulerAngles;
-                rot1.z = z;
-                plat2.gameObject.transform.eulerAngles = rot1;
+                Vector3 rot2 = plat2.gameObject.transform.eulerAngles;
+                rot2.z = plat2.gameObject.transform.eulerAngles.z + Time.deltaTime * plat2Speed / 5;
+                plat2.gameObject.transform.eulerAngles = rot2;
 
                 plat2Speed += Time.deltaTime * 500;
             }

@@ -55,14 +55,12 @@ public class RainSpawner : MonoBehaviour {
 				
 				// The float Range includes both ends, so the + 1 lets the spawn area reach one
 				// unit past the right edge and, below, past the top edge.
-				float xCord = Random.Range(lowerLeft.position.x, upperRight.position.x + 1);
 				Vector3 newPos = obj.transform.position;
-				newPos.x = xCord;
+				newPos.x = Random.Range(lowerLeft.position.x, upperRight.position.x + 1);
 				obj.transform.position = newPos;
 				
-				float yCord = Random.Range(lowerLeft.position.y, upperRight.position.y + 1);
 				newPos = obj.transform.position;
-				newPos.y = yCord;
+				newPos.y = Random.Range(lowerLeft.position.y, upperRight.position.y + 1);
 				obj.transform.position = newPos;
 				
 				}

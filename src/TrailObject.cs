@@ -16,9 +16,8 @@ public class TrailObject : MonoBehaviour
     public virtual void Start()
     {
         //SET UP THE DEFAULT STATE
-        float alpha = 0;
         Color color = rend.color;
-        color.a = alpha;
+        color.a = 0;
         rend.color = color;
         //FIND THE PLAYER
         player = GameObject.Find("Player").transform;
@@ -32,9 +31,8 @@ public class TrailObject : MonoBehaviour
         if (transform.name == "TrailObjectStart")
         {
             //TURN ON THE SPRITE
-            var alpha = 1;
             Color color = rend.color;
-            color.a = alpha;
+            color.a = 1;
             rend.color = color;
             //KEEP THE SAME SPRITE AS THE DISPLAY
             rend.sprite = display.sprite;
@@ -42,9 +40,8 @@ public class TrailObject : MonoBehaviour
             transform.position = player.position;
             //NOTICE WE DONT COPY THE ROTATION BECAUSE THIS CHARACTER HAS A FIXED RIGGID BODY ROTATION
             //COPY THE LOCAL SCALE
-            var x = player.localScale.x;
             Vector3 scale = transform.localScale;
-            scale.x = x;
+            scale.x = player.localScale.x;
             transform.localScale = scale;
             // Renaming here lets the fade block below run in the same frame.
             transform.name = "TrailObjectUsed";
@@ -52,9 +49,8 @@ public class TrailObject : MonoBehaviour
         if (transform.name == "TrailObjectUsed")
         {
             //FADE
-            var a = Mathf.MoveTowards(rend.color.a, 0, Time.deltaTime * 4);
             Color c = rend.color;
-            c.a = a;
+            c.a = Mathf.MoveTowards(rend.color.a, 0, Time.deltaTime * 4);
             rend.color = c;
             //UPDATE THE NAME WHEN DONE
             if (rend.color.a == 0) transform.name = "TrailObjectAvailable";

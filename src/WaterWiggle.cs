@@ -24,10 +24,9 @@ public class WaterWiggle : MonoBehaviour
     // UPDATE
     public virtual void  Update ()
     {
-        float x1 = Mathf.Lerp(transform.localScale.x, targetX, Time.deltaTime * speed);
-        Vector3 scale1 = transform.localScale;
-        scale1.x = x1;
-        transform.localScale = scale1;
+        Vector3 scale = transform.localScale;
+        scale.x = Mathf.Lerp(transform.localScale.x, targetX, Time.deltaTime * speed);
+        transform.localScale = scale;
     }
     // UPDATE
     public virtual IEnumerator  Interval ()

@@ -58,32 +58,26 @@ public class ZipLineIcon : MonoBehaviour {
 		// fades in; otherwise it slides back into the IconSystem and fades out.
 		if(IconSystem.on){
 			transform.position = Vector2.Lerp(transform.position, target.position + (Vector3) offSet, Time.deltaTime * speed);
-			float temp;
 			Color tempColor;
 			
-			temp = Mathf.Lerp(rend.color.a, 1, Time.deltaTime * speed);
         	tempColor = rend.color;
-        	tempColor.a = temp;
+        	tempColor.a = Mathf.Lerp(rend.color.a, 1, Time.deltaTime * speed);
         	rend.color = tempColor;
 			
 		}else
 		if(!on){
 			transform.position = Vector2.Lerp(transform.position, IconSystem.gameObject.transform.position, Time.deltaTime * speed);
-			float temp;
 			Color tempColor;
 			
-			temp = Mathf.Lerp(rend.color.a, 0, Time.deltaTime * speed);
         	tempColor = rend.color;
-        	tempColor.a = temp;
+        	tempColor.a = Mathf.Lerp(rend.color.a, 0, Time.deltaTime * speed);
         	rend.color = tempColor;
 		}else{
 			transform.position = Vector2.Lerp(transform.position, target.position + (Vector3) offSet, Time.deltaTime * speed);
-			float temp;
 			Color tempColor;
 			
-			temp = Mathf.Lerp(rend.color.a, 1, Time.deltaTime * speed);
         	tempColor = rend.color;
-        	tempColor.a = temp;
+        	tempColor.a = Mathf.Lerp(rend.color.a, 1, Time.deltaTime * speed);
         	rend.color = tempColor;
 		}
 		
@@ -106,24 +100,20 @@ public class ZipLineIcon : MonoBehaviour {
 			}
 			player.targetPos.x = standPos.position.x;
 			
-			float temp;
 			Color tempColor;
 			
 			// Lerp by deltaTime times 4 approaches the target exponentially; at 60 fps each frame
 			// closes about 6.7% of the remaining gap towards 0.75 grey.
-			temp = Mathf.Lerp(rend.color.r, 0.75f, Time.deltaTime * 4);
         	tempColor = rend.color;
-        	tempColor.r = temp;
+        	tempColor.r = Mathf.Lerp(rend.color.r, 0.75f, Time.deltaTime * 4);
         	rend.color = tempColor;
 			
-			temp = Mathf.Lerp(rend.color.g, 0.75f, Time.deltaTime * 4);
         	tempColor = rend.color;
-        	tempColor.g = temp;
+        	tempColor.g = Mathf.Lerp(rend.color.g, 0.75f, Time.deltaTime * 4);
         	rend.color = tempColor;
 			
-			temp = Mathf.Lerp(rend.color.b, 0.75f, Time.deltaTime * 4);
         	tempColor = rend.color;
-        	tempColor.b = temp;
+        	tempColor.b = Mathf.Lerp(rend.color.b, 0.75f, Time.deltaTime * 4);
         	rend.color = tempColor;
 			
 			// A click outside the icon while it is selected cancels the pending action.
@@ -138,61 +128,49 @@ public class ZipLineIcon : MonoBehaviour {
 		if(!over){
 			scaler.on = false;
 			
-			float temp;
 			Color tempColor;
 			
-			temp = Mathf.Lerp(rend.color.r, 1, Time.deltaTime * 4);
         	tempColor = rend.color;
-        	tempColor.r = temp;
+        	tempColor.r = Mathf.Lerp(rend.color.r, 1, Time.deltaTime * 4);
         	rend.color = tempColor;
 			
-			temp = Mathf.Lerp(rend.color.g, 1, Time.deltaTime * 4);
         	tempColor = rend.color;
-        	tempColor.g = temp;
+        	tempColor.g = Mathf.Lerp(rend.color.g, 1, Time.deltaTime * 4);
         	rend.color = tempColor;
 			
-			temp = Mathf.Lerp(rend.color.b, 1, Time.deltaTime * 4);
         	tempColor = rend.color;
-        	tempColor.b = temp;
+        	tempColor.b = Mathf.Lerp(rend.color.b, 1, Time.deltaTime * 4);
         	rend.color = tempColor;
 		}
 		
 		if(over){
-			float temp;
 			Color tempColor;
 			
-			temp = Mathf.Lerp(rend.color.r, 0.75f, Time.deltaTime * 4);
         	tempColor = rend.color;
-        	tempColor.r = temp;
+        	tempColor.r = Mathf.Lerp(rend.color.r, 0.75f, Time.deltaTime * 4);
         	rend.color = tempColor;
 			
-			temp = Mathf.Lerp(rend.color.g, 0.75f, Time.deltaTime * 4);
         	tempColor = rend.color;
-        	tempColor.g = temp;
+        	tempColor.g = Mathf.Lerp(rend.color.g, 0.75f, Time.deltaTime * 4);
         	rend.color = tempColor;
 			
-			temp = Mathf.Lerp(rend.color.b, 0.75f, Time.deltaTime * 4);
         	tempColor = rend.color;
-        	tempColor.b = temp;
+        	tempColor.b = Mathf.Lerp(rend.color.b, 0.75f, Time.deltaTime * 4);
         	rend.color = tempColor;
 		}else
 		if(!on){
-			float temp;
 			Color tempColor;
 			
-			temp = Mathf.Lerp(rend.color.r, 1, Time.deltaTime * 4);
         	tempColor = rend.color;
-        	tempColor.r = temp;
+        	tempColor.r = Mathf.Lerp(rend.color.r, 1, Time.deltaTime * 4);
         	rend.color = tempColor;
 			
-			temp = Mathf.Lerp(rend.color.g, 1, Time.deltaTime * 4);
         	tempColor = rend.color;
-        	tempColor.g = temp;
+        	tempColor.g = Mathf.Lerp(rend.color.g, 1, Time.deltaTime * 4);
         	rend.color = tempColor;
 			
-			temp = Mathf.Lerp(rend.color.b, 1, Time.deltaTime * 4);
         	tempColor = rend.color;
-        	tempColor.b = temp;
+        	tempColor.b = Mathf.Lerp(rend.color.b, 1, Time.deltaTime * 4);
         	rend.color = tempColor;
 		}
 		
