@@ -44,7 +44,7 @@ public class AtmosphereTests
 	}
 
 	[Fact]
-	public void J26_RainDropsComeFromThePoolNearTheCameraAndSpawnedRainRespawnsOnTheGround()
+	public void RainDropsComeFromThePoolNearTheCameraAndSpawnedRainRespawnsOnTheGround()
 	{
 		Rig.Build();
 		RainSpawner near = Rig.Add<RainSpawner>("Rain");
@@ -116,7 +116,7 @@ public class AtmosphereTests
 	}
 
 	[Fact]
-	public void J27_ThunderRumblesWithGreySkyFlashesInsideItsBoxAndFadesOutside()
+	public void ThunderRumblesWithGreySkyFlashesInsideItsBoxAndFadesOutside()
 	{
 		Rig.Build();
 		Color sky = new Color(0.1f, 0.2f, 0.4f);
@@ -153,7 +153,7 @@ public class AtmosphereTests
 	}
 
 	[Fact]
-	public void J28_AudioRegionFadesTheMusicManagerAndRadioRegionFadesUpAfterItsWait()
+	public void AudioRegionFadesTheMusicManagerAndRadioRegionFadesUpAfterItsWait()
 	{
 		Rig.Build();
 		MusicManager music = Rig.Add<MusicManager>("MusicManager");
@@ -248,7 +248,7 @@ public class AtmosphereTests
 	}
 
 	[Fact]
-	public void J29_StartQueQueuesItsCueOnceAndQueSystemFadesTheOldTrackOutBeforePlayingIt()
+	public void StartQueQueuesItsCueOnceAndQueSystemFadesTheOldTrackOutBeforePlayingIt()
 	{
 		Rig.Build();
 		QueSystem q = Music();
@@ -303,7 +303,7 @@ public class AtmosphereTests
 	}
 
 	[Fact]
-	public void J30_EachListedWalkFramePlaysOneStepOfTheGroundTypeThatTheStepRegionSet()
+	public void EachListedWalkFramePlaysOneStepOfTheGroundTypeThatTheStepRegionSet()
 	{
 		Rig.Build();
 		FootSteps steps = Steps();
@@ -363,7 +363,7 @@ public class AtmosphereTests
 	}
 
 	[Fact]
-	public void J31_FireFuseAndNoSoundIfNotShownSilenceTheirSourceWhileHidden()
+	public void FireFuseAndNoSoundIfNotShownSilenceTheirSourceWhileHidden()
 	{
 		Rig.Build();
 		FireFuse fuse = Rig.Add<FireFuse>("Fuse");
@@ -390,7 +390,7 @@ public class AtmosphereTests
 	}
 
 	[Fact]
-	public void J32_TheIntroRunsItsLogoAndCreditsThenTheFirstClickZoomsInAndReleasesTheIcons()
+	public void TheIntroRunsItsLogoAndCreditsThenTheFirstClickZoomsInAndReleasesTheIcons()
 	{
 		Rig.Build();
 		IntroSequence intro = Rig.Intro;
@@ -449,7 +449,7 @@ public class AtmosphereTests
 	static void ClickOn(Component c, int button = 0) { Kit.ClickAt(c.transform.position.x, c.transform.position.y, button); }
 
 	[Fact]
-	public void J33_EscapeSlidesTheMenuInAndItsButtonsCloseItOrQuit()
+	public void EscapeSlidesTheMenuInAndItsButtonsCloseItOrQuit()
 	{
 		Rig.Build();
 		Quit menu = Rig.Quit;
@@ -526,7 +526,7 @@ public class AtmosphereTests
 	}
 
 	[Fact]
-	public void J34_TheEndingKneelsFallsStrikesThreeTimesFadesHumsAndQuits()
+	public void TheEndingKneelsFallsStrikesThreeTimesFadesHumsAndQuits()
 	{
 		Rig.Build();
 		FinalMoment final = Rig.Add<FinalMoment>("Final Moment", null, 100, -50);
@@ -588,7 +588,7 @@ public class AtmosphereTests
 	}
 
 	[Fact]
-	public void J35_TheRightClickHintShowsOnceTheHeroHasTheUmbrellaStopsOnItsLastFrameAndFades()
+	public void TheRightClickHintShowsOnceTheHeroHasTheUmbrellaStopsOnItsLastFrameAndFades()
 	{
 		Rig.Build();
 		ShowRightClick hint = Rig.Add<ShowRightClick>("Right Click");
@@ -612,7 +612,7 @@ public class AtmosphereTests
 	}
 
 	[Fact]
-	public void J36_TheCursorFollowsTheMouseInTheWorldAndSetCursorAppliesItsTexture()
+	public void TheCursorFollowsTheMouseInTheWorldAndSetCursorAppliesItsTexture()
 	{
 		Rig.Build();
 		Cursor cursor = Rig.Add<Cursor>("Cursor", null, 0, 0);
@@ -632,7 +632,7 @@ public class AtmosphereTests
 	}
 
 	[Fact]
-	public void J37_TrailGhostsCopyTheHeroAndFadeBackWhileOneShotEffectsEndAtTheirFrame()
+	public void TrailGhostsCopyTheHeroAndFadeBackWhileOneShotEffectsEndAtTheirFrame()
 	{
 		Rig.Build();
 		KillOnFrame splash = Rig.Add<KillOnFrame>("Splash");
@@ -667,7 +667,7 @@ public class AtmosphereTests
 	}
 
 	[Fact]
-	public void J38_LookHelpersSetSpeedOrderStretchWiggleAndColour()
+	public void LookHelpersSetSpeedOrderStretchWiggleAndColour()
 	{
 		Rig.Build();
 		GeneralAnimationSpeed[] birds = Enumerable.Range(0, 8).Select(i => Rig.Add<GeneralAnimationSpeed>("Bird")).ToArray();

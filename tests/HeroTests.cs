@@ -9,7 +9,7 @@ public class HeroTests
 	static string Sprite() { return Kit.Sprite(Rig.Display); }
 
 	[Fact]
-	public void J1_LeftClickWalksTheHeroToTheClickedX()
+	public void LeftClickWalksTheHeroToTheClickedX()
 	{
 		Rig.Build();
 		Rig.Step();
@@ -45,7 +45,7 @@ public class HeroTests
 	}
 
 	[Fact]
-	public void J2_DoubleClickRunsWithAbility4AndWalksBelow()
+	public void DoubleClickRunsWithAbility4AndWalksBelow()
 	{
 		foreach (int ability in new[] { 4, 3 })
 		{
@@ -76,7 +76,7 @@ public class HeroTests
 	static string UntilUmbrella(bool open) { return Until(() => Hero.umbrella == open); }
 
 	[Fact]
-	public void J3_RightClickOpensAndClosesTheUmbrella()
+	public void RightClickOpensAndClosesTheUmbrella()
 	{
 		Start();
 		Kit.ClickAt(0, 0, 1);
@@ -120,7 +120,7 @@ public class HeroTests
 	}
 
 	[Fact]
-	public void J4_WallClampsTheWalkAndSlopeSetsY()
+	public void WallClampsTheWalkAndSlopeSetsY()
 	{
 		Rig.Build();
 		Wall wall = AddWall(-300, 300, -100, 100);
@@ -155,7 +155,7 @@ public class HeroTests
 	}
 
 	[Fact]
-	public void J5_CameraFollowsZoomsShakesAndTakesRegions()
+	public void CameraFollowsZoomsShakesAndTakesRegions()
 	{
 		Start();
 		Rig.Follow.targetOffSet = new Vector2(0, 50);
@@ -220,7 +220,7 @@ public class HeroTests
 	}
 
 	[Fact]
-	public void J6_WaterKillsAndTheHeroRespawnsAtTheCheckPoint()
+	public void WaterKillsAndTheHeroRespawnsAtTheCheckPoint()
 	{
 		Rig.Build();
 		CheckPoint check = Rig.Add<CheckPoint>("CheckPoint", null, 100);

@@ -63,7 +63,7 @@ public class IconTests
 	static T Add<T>(Component c) where T : Component { return (T)c.gameObject.AddComponent(typeof(T)); }
 
 	[Fact]
-	public void J7_EachGateClosesTheIconSystemAndTheIconGrowsWhileHovered()
+	public void EachGateClosesTheIconSystemAndTheIconGrowsWhileHovered()
 	{
 		Rig.Build();
 		FireIcon icon = Icon<FireIcon>(100, 100);
@@ -138,7 +138,7 @@ public class IconTests
 	}
 
 	[Fact]
-	public void J8_TheFireIconLightsAFirePilesAPitAndStartsADrywallTrail()
+	public void TheFireIconLightsAFirePilesAPitAndStartsADrywallTrail()
 	{
 		OnWhenFire glow = null;
 		Fire fire = FireAt<Fire>(f =>
@@ -181,7 +181,7 @@ public class IconTests
 	}
 
 	[Fact]
-	public void J9_TheHookIconPullsAChainWhoseTargetGetsOnOncePerPull()
+	public void TheHookIconPullsAChainWhoseTargetGetsOnOncePerPull()
 	{
 		Rig.Build();
 		Screen3WaterPullSequence sequence = Rig.Add<Screen3WaterPullSequence>("PullSequence");
@@ -218,7 +218,7 @@ public class IconTests
 	}
 
 	[Fact]
-	public void J10_TheLeapIconLeapsFromEitherSideAndOneWay()
+	public void TheLeapIconLeapsFromEitherSideAndOneWay()
 	{
 		Rig.Build();
 		LeapIcon leap = Icon<LeapIcon>(200, 0);
@@ -243,7 +243,7 @@ public class IconTests
 	}
 
 	[Fact]
-	public void J11_TheClimbIconClimbsFacingRightAndLeft()
+	public void TheClimbIconClimbsFacingRightAndLeft()
 	{
 		foreach (int look in new[] { 1, -1 })
 		{
@@ -262,7 +262,7 @@ public class IconTests
 	}
 
 	[Fact]
-	public void J12_TheZipLineIconRidesWithItsSoundAndTrail()
+	public void TheZipLineIconRidesWithItsSoundAndTrail()
 	{
 		Rig.Build();
 		ZipLineIcon zip = Icon<ZipLineIcon>(200, 150);
@@ -291,7 +291,7 @@ public class IconTests
 	}
 
 	[Fact]
-	public void J13_TheSitIconSitsAndStandsUpThroughTheSameIcon()
+	public void TheSitIconSitsAndStandsUpThroughTheSameIcon()
 	{
 		Rig.Build();
 		SitIcon sit = Icon<SitIcon>(200, 220);
@@ -331,7 +331,7 @@ public class IconTests
 	}
 
 	[Fact]
-	public void J14_ThePickupIconTakesANoteAnUmbrellaAndALog()
+	public void ThePickupIconTakesANoteAnUmbrellaAndALog()
 	{
 		PickupIcon icon;
 		foreach (int kind in new[] { 0, 1, 2 })
@@ -350,7 +350,7 @@ public class IconTests
 	}
 
 	[Fact]
-	public void J15_ReadNotesOpensTheCardsOnlyWithACard()
+	public void ReadNotesOpensTheCardsOnlyWithACard()
 	{
 		Rig.Build();
 		ReadNotes read = Icon<ReadNotes>(100, 0);

@@ -172,7 +172,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void J16_AWetCardDriesOncePagesAndCloses()
+	public void AWetCardDriesOncePagesAndCloses()
 	{
 		Rig.Build();
 		SpriteRenderer image1, image2;
@@ -208,7 +208,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void J16_CardsLockWhileDryingDryOnceAndPageOneStep()
+	public void CardsLockWhileDryingDryOnceAndPageOneStep()
 	{
 		Rig.Build();
 		SpriteRenderer image;
@@ -239,7 +239,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void J17_LogsArePiledAndLitRaisingTheStairs()
+	public void LogsArePiledAndLitRaisingTheStairs()
 	{
 		Rig.Build();
 		Logs logs = Counter();
@@ -282,7 +282,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void J17_FirePitIgnoresOnOutOfTurnAndAFullLoadSkipsTheHint()
+	public void FirePitIgnoresOnOutOfTurnAndAFullLoadSkipsTheHint()
 	{
 		Rig.Build();
 		Logs logs = Counter();
@@ -316,7 +316,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void J18_StairsRiseInTurnOnceThePitIsLit()
+	public void StairsRiseInTurnOnceThePitIsLit()
 	{
 		Rig.Build();
 		Que();
@@ -369,7 +369,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void J19_ALitFireRaisesSevenRockAndDropsPlatFall()
+	public void ALitFireRaisesSevenRockAndDropsPlatFall()
 	{
 		Rig.Build();
 		QueSystem que = Que();
@@ -410,7 +410,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void J20_DrywallTrailDiesInOpenWaterAndBurnsPastTheUmbrella()
+	public void DrywallTrailDiesInOpenWaterAndBurnsPastTheUmbrella()
 	{
 		Rig.Build();
 		WaterLine water = Water(400);
@@ -458,7 +458,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void J21_ACloudBurstsKillsAndReforms()
+	public void ACloudBurstsKillsAndReforms()
 	{
 		Rig.Build();
 		CloudPlatform cloud = Cloud();
@@ -480,7 +480,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void J21_OnlyTheColumnInsideTheBoxBurstsAndRunningGetsMoreGrace()
+	public void OnlyTheColumnInsideTheBoxBurstsAndRunningGetsMoreGrace()
 	{
 		Rig.Build();
 		CloudPlatform cloud = Cloud();
@@ -506,7 +506,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void J22_PlatformsTurnOnUnderALeapAndDropPastTheNext()
+	public void PlatformsTurnOnUnderALeapAndDropPastTheNext()
 	{
 		Rig.Build();
 		Place(0, 1448);
@@ -544,7 +544,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void J23_PullSequenceSwapsPouringLinesAndTheUmbrellaHoldsTheWater()
+	public void PullSequenceSwapsPouringLinesAndTheUmbrellaHoldsTheWater()
 	{
 		Rig.Build();
 		WaterLine one = Water(200), two = Water(400);
@@ -586,7 +586,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void J23_WaterFallRunsDownAndTheGeyserRaisesThePlatform()
+	public void WaterFallRunsDownAndTheGeyserRaisesThePlatform()
 	{
 		Rig.Build();
 		WaterFallScreen2 fall = Rig.Add<WaterFallScreen2>("WaterFall", null, 300);
@@ -634,7 +634,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void J24_TheWaterTakesTheUmbrellaAndDownGradeSlowsTheHero()
+	public void TheWaterTakesTheUmbrellaAndDownGradeSlowsTheHero()
 	{
 		Rig.Build();
 		GameObject fly = new GameObject("UmbrellaFly");
@@ -673,7 +673,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void J25_TheOwlTurnsOnceTheHeroPassesAndStaysOn()
+	public void TheOwlTurnsOnceTheHeroPassesAndStaysOn()
 	{
 		Rig.Build();
 		OwlLogic owl = Clips(Shown<OwlLogic>("Owl", 300, 200));
